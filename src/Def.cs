@@ -1,0 +1,6 @@
+/// <summary>
+/// Declares an internal class with no members or behaviour.
+/// </summary>
+internal class Def
+{
+}

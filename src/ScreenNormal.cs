@@ -1,0 +1,73 @@
+using UnityEngine;
+
+public class ScreenNormal : MonoBehaviour {
+    private bool isLookButton;
+    private float lookTime;
+    private float limitTime;
+    private float cosXVal;
+    private Color tempColor;
+    Color firstColor;
+
+    GameObject Control;
+
+    void Start () {
+        isLookButton = false;
+        lookTime = 0;
+        limitTime = 0.6f;
+        tempColor = Color.white;
+
+        Control = GameObject.Find("Control");
+    }
+
+	void FixedUpdate () {
+        if (isLookButton) {
+            lookTime += Time.deltaTime;
+            cosXVal = lookTime / limitTime;
+            if (cosXVal < 0.5f)
+            {
+                tempColor.a = (1 - Mathf.Cos((cosXVal) * Mathf.PI * 4.0f)) / 2;
+            }
+            else if (cosXVal < 0.75f)
+            {
+                tempColor.a = (1 - Mathf.Cos((cosXVal - 0.5f) * Mathf.PI * 8.0f)) / 2;
+            }
+            else if (cosXVal < 1f)
+            {
+                tempColor.a = (1 - Mathf.Cos((cosXVal - 0.75f) * Mathf.PI * 16.0f)) / 2;
+            }
+            if (lookTime >= limitTime) {
+                GameObject.Find("soundclick").GetComponent<AudioSource>().Play();
+                lookTime = 0;
+                isLookButton = false;
+                tempColor.a = 1f;
+
+                Control.SendMessage("SetOutput", "Normal");
+            }
+
+            if (tempColor.a > 0.5f) {
+                GetComponent<Renderer>().enabled = true;
+            }
+            else {
+                GetComponent<Renderer>().enabled = false;
+            }
+        }
+    }
+
+    private void OnTriggerEnter(Collider other) {
+        if(other.gameObject.tag == "Stick") {
+            if (OutputControl.nowState != "Normal") {
+                isLookButton = true;
+                tempColor.a = 1f;
+                GetComponent<Renderer>().enabled = true;
+            }
+        }
+    }
+    private void OnTriggerExit(Collider other) {
+        if (other.gameObject.tag == "Stick") {
+            lookTime = 0;
+            isLookButton = false;
+            tempColor.a = 1f;
+            GetComponent<Renderer>().enabled = true;
+        }
+    }
+}

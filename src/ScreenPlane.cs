@@ -1,0 +1,91 @@
+using UnityEngine;
+
+public class ScreenPlane : MonoBehaviour {
+    private bool isLookButton;
+    private float lookTime;
+    private float limitTime;
+    private float cosXVal;
+    private Color tempColor;
+    Color firstColor;
+
+    GameObject Control;
+
+    void Start () {
+        isLookButton = false;
+        lookTime = 0;
+        limitTime = 0.6f;
+        tempColor = Color.white;
+
+        Control = GameObject.Find("Control");
+	}
+
+	void FixedUpdate () {
+        if (isLookButton) {
+            lookTime += Time.deltaTime;
+            cosXVal = lookTime / limitTime;
+            if (cosXVal < 0.5f)
+            {
+                tempColor.a = (1 - Mathf.Cos((cosXVal) * Mathf.PI * 4.0f)) / 2;
+            }
+            else if (cosXVal < 0.75f)
+            {
+                tempColor.a = (1 - Mathf.Cos((cosXVal - 0.5f) * Mathf.PI * 8.0f)) / 2;
+            }
+            else if (cosXVal < 1f)
+            {
+                tempColor.a = (1 - Mathf.Cos((cosXVal - 0.75f) * Mathf.PI * 16.0f)) / 2;
+            }
+            if (lookTime >= limitTime) {
+                GameObject.Find("soundclick").GetComponent<AudioSource>().Play();
+                lookTime = 0;
+                isLookButton = false;
+                tempColor.a = 1f;
+                VideoMediaPlayer.instance.SpriteSetting("icon_format_flat_sel", GameObject.Find("ScreenPlane"));
+                VideoMediaPlayer.instance.SpriteSetting("icon_format_cinema_sel2", GameObject.Find("ScreenCinema"));
+                VideoMediaPlayer.instance.SpriteSetting("icon_format_180_sel2", GameObject.Find("Screen180"));
+                VideoMediaPlayer.instance.SpriteSetting("icon_format_360_sel2", GameObject.Find("Screen360"));
+
+                Control.SendMessage("HideObject", "VideoCinema");
+                Control.SendMessage("HideObject", "VideoHalf");
+                Control.SendMessage("HideObject", "VideoSphere");
+                Control.SendMessage("ShowObject", "VideoPlane");
+                Control.SendMessage("DefaultShowObject", "Lock");
+                Control.SendMessage("DefaultShowObject", "ScR0");
+                Control.SendMessage("DefaultShowObject", "ScR1");
+                Control.SendMessage("DefaultShowObject", "ScR2");
+                Control.SendMessage("DefaultShowObject", "ScR3");
+                Control.SendMessage("DefaultShowObject", "ScNB");
+                Control.SendMessage("DefaultShowObject", "ScTB");
+
+                DataBundle.VideoMesh = "Plane";
+                Control.SendMessage("ScreenScaleChange");
+            }
+
+            if (tempColor.a > 0.5f) {
+                GetComponent<Renderer>().enabled = true;
+            }
+            else {
+                GetComponent<Renderer>().enabled = false;
+            }
+        }
+    }
+
+    private void OnTriggerEnter(Collider other) {
+        if(other.gameObject.tag == "Stick") {
+            if (DataBundle.VideoMesh != "Plane")
+            {
+                isLookButton = true;
+                tempColor.a = 1f;
+                GetComponent<Renderer>().enabled = true;
+            }
+        }
+    }
+    private void OnTriggerExit(Collider other) {
+        if (other.gameObject.tag == "Stick") {
+            lookTime = 0;
+            isLookButton = false;
+            tempColor.a = 1f;
+            GetComponent<Renderer>().enabled = true;
+        }
+    }
+}

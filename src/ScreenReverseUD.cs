@@ -1,0 +1,85 @@
+using UnityEngine;
+
+public class ScreenReverseUD : MonoBehaviour {
+	bool isLookButton;
+	float lookTime;
+	float limitTime;
+	float cosXVal;
+	Color tempColor;
+	Color firstColor;
+	
+	GameObject Control;
+	
+	void Start () {
+		isLookButton = false;
+		lookTime = 0;
+		limitTime = 0.6f;
+		
+		tempColor = Color.white;
+
+		Control = GameObject.Find ("Control");
+	}
+
+
+
+
+    void FixedUpdate()
+    {
+        if (isLookButton) { // when focus is on
+			
+			lookTime += Time.deltaTime;
+			
+			cosXVal = lookTime / limitTime;
+			
+			if(cosXVal < 0.5f){
+				tempColor.a = (1 - Mathf.Cos(cosXVal*Mathf.PI*4))/2;
+				
+			}else if(cosXVal < 0.75f){
+				tempColor.a = (1 - Mathf.Cos((cosXVal-0.5f)*Mathf.PI*8))/2;
+				
+			}else if(cosXVal < 1f){
+				tempColor.a = (1 - Mathf.Cos((cosXVal-0.75f)*Mathf.PI*16))/2;
+				
+			}
+						
+			if(lookTime >= limitTime){ // complete focus, event
+				GameObject.Find ("soundclick").GetComponent<AudioSource> ().Play ();
+				
+                lookTime = 0;
+                isLookButton = false;
+                tempColor.a = 1;
+				Control.SendMessage("SetOutput", "DU");
+			}
+			
+			if(tempColor.a > 0.5f){
+				GetComponent<Renderer>().enabled = true;
+			}else{
+				GetComponent<Renderer>().enabled = false;
+			}
+			
+        }
+    }
+
+
+
+
+
+	
+	
+	void OnTriggerEnter(Collider other) {
+		if (other.gameObject.tag == "Stick") {
+			isLookButton = true;	
+			tempColor.a = 1;
+			GetComponent<Renderer>().enabled = true;
+		}
+	}
+	
+	void OnTriggerExit(Collider other) {
+		if (other.gameObject.tag == "Stick") {
+			lookTime = 0;
+			isLookButton = false;				
+			tempColor.a = 1;
+			GetComponent<Renderer>().enabled = true;
+		}
+	}
+}

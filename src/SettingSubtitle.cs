@@ -1,0 +1,110 @@
+using UnityEngine;
+
+public class SettingSubtitle : MonoBehaviour {
+	bool isSubtitleOK;
+	
+	bool isLookButton;
+	float lookTime;
+	float limitTime;
+	float cosXVal;
+	Color tempColor;
+	Color firstColor;
+	
+	GameObject Control;
+	
+	public GameObject SubtitleBundle;
+	
+	void Start () {
+		isSubtitleOK = false;
+		
+		isLookButton = false;
+		lookTime = 0;
+		limitTime = 0.6f;
+		
+		tempColor = Color.white;
+
+		Control = GameObject.Find ("Control");
+	}
+
+
+
+
+    void FixedUpdate()
+    {
+        if (isLookButton) { // when focus is on
+						
+			lookTime += Time.deltaTime;
+			
+			cosXVal = lookTime / limitTime;
+			
+			if(cosXVal < 0.5f){
+				tempColor.a = (1 - Mathf.Cos(cosXVal*Mathf.PI*4))/2;
+				
+			}else if(cosXVal < 0.75f){
+				tempColor.a = (1 - Mathf.Cos((cosXVal-0.5f)*Mathf.PI*8))/2;
+				
+			}else if(cosXVal < 1f){
+				tempColor.a = (1 - Mathf.Cos((cosXVal-0.75f)*Mathf.PI*16))/2;
+				
+			}
+						
+			if(lookTime >= limitTime){ // complete focus, event
+				GameObject.Find ("soundclick").GetComponent<AudioSource> ().Play ();
+				
+                lookTime = 0;
+                isLookButton = false;
+                tempColor.a = 1;
+                tempColor = DataBundle.focusColor;
+
+                VideoMediaPlayer.instance.SetTextCover2(true, transform);
+				Control.SendMessage("HideObject", "Player");
+				Control.SendMessage("HideObject", "Screen");
+				Control.SendMessage("ShowObject", "Subtitle");
+				SubtitleBundle.GetComponent<SubtitleBundle>().SetBoxLan();
+			}
+			
+			if(tempColor.a > 0.5f){
+				GetComponent<Renderer>().enabled = true;
+			}else{
+				GetComponent<Renderer>().enabled = false;
+			}
+			
+        }
+    }
+
+
+
+
+
+	
+	
+	void OnTriggerEnter(Collider other) {
+		if (other.gameObject.tag == "Stick" && isSubtitleOK && GetComponent<Renderer>().material.color != DataBundle.focusColor) {
+			isLookButton = true;	
+			tempColor.a = 1;
+            tempColor = Color.white;
+			GetComponent<Renderer>().enabled = true;
+		}
+	}
+	
+	void OnTriggerExit(Collider other) {
+		if (other.gameObject.tag == "Stick" && isSubtitleOK) {
+			lookTime = 0;
+			isLookButton = false;				
+			tempColor.a = 1;
+			GetComponent<Renderer>().enabled = true;
+		}
+	}
+	
+	void HideSubtitle(){
+		isSubtitleOK = false;
+		tempColor.a = 0.5f;
+		GetComponent<Renderer>().material.color = tempColor;
+	}
+	
+	void ShowSubtitle(){
+		isSubtitleOK = true;
+		tempColor.a = 1;
+		GetComponent<Renderer>().material.color = tempColor;
+	}
+}

@@ -1,0 +1,98 @@
+using UnityEngine;
+
+public class SubtitleBold : MonoBehaviour {
+	bool isLookButton;
+	float lookTime;
+	float limitTime;
+	float cosXVal;
+	Color tempColor;
+	Color firstColor;
+	
+	GameObject Control;
+	GameObject subtitleExample;
+	
+	void Start () {
+		isLookButton = false;
+		lookTime = 0;
+		limitTime = 0.6f;
+		
+		tempColor = Color.white;
+
+		Control = GameObject.Find ("Control");
+		subtitleExample = GameObject.Find ("SubtitleExample");
+	}
+
+
+
+
+    void FixedUpdate()
+    {
+        if (isLookButton) { // when focus is on
+						
+			lookTime += Time.deltaTime;
+			
+			cosXVal = lookTime / limitTime;
+			
+			if(cosXVal < 0.5f){
+				tempColor.a = (1 - Mathf.Cos(cosXVal*Mathf.PI*4))/2;
+				
+			}else if(cosXVal < 0.75f){
+				tempColor.a = (1 - Mathf.Cos((cosXVal-0.5f)*Mathf.PI*8))/2;
+				
+			}else if(cosXVal < 1f){
+				tempColor.a = (1 - Mathf.Cos((cosXVal-0.75f)*Mathf.PI*16))/2;
+				
+			}
+						
+			if(lookTime >= limitTime){ // complete focus, event
+				GameObject.Find ("soundclick").GetComponent<AudioSource> ().Play ();
+				
+                lookTime = 0;
+                isLookButton = false;
+                tempColor.a = 1;
+				
+				if(DataBundle.isBold){
+					VideoMediaPlayer.instance.SpriteSetting("icon_off", GameObject.Find ("SubtitleBold"));
+					subtitleExample.GetComponent<TextMesh>().fontStyle = FontStyle.Normal;
+					MovieJSON.SubtitleText.GetComponent<TextMesh>().fontStyle = FontStyle.Normal;
+					DataBundle.isBold = false;
+				}else{
+					VideoMediaPlayer.instance.SpriteSetting("icon_on", GameObject.Find ("SubtitleBold"));
+					subtitleExample.GetComponent<TextMesh>().fontStyle = FontStyle.Bold;
+					MovieJSON.SubtitleText.GetComponent<TextMesh>().fontStyle = FontStyle.Bold;
+					DataBundle.isBold = true;
+				}
+			}
+			
+			if(tempColor.a > 0.5f){
+				GetComponent<Renderer>().enabled = true;
+			}else{
+				GetComponent<Renderer>().enabled = false;
+			}
+			
+        }
+    }
+
+
+
+
+
+	
+	
+	void OnTriggerEnter(Collider other) {
+		if (other.gameObject.tag == "Stick") {
+			isLookButton = true;	
+			tempColor.a = 1;
+			GetComponent<Renderer>().enabled = true;
+		}
+	}
+	
+	void OnTriggerExit(Collider other) {
+		if (other.gameObject.tag == "Stick") {
+			lookTime = 0;
+			isLookButton = false;				
+			tempColor.a = 1;
+			GetComponent<Renderer>().enabled = true;
+		}
+	}
+}
