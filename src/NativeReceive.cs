@@ -194,7 +194,7 @@ public class NativeReceive : MonoBehaviour {
 			Control.SendMessage ("ShowObject", "MovieOut");
 			MovieJSON.afterPlayMovie = null;
 			LanguageBundle.instance.init ();
-			RightMenu.instance.init ();
+			LanguageBundle.instance.init ();
 			PlayVRBig ();
 		} else {
 			Control.SendMessage("MenuOff");
@@ -241,7 +241,7 @@ public class NativeReceive : MonoBehaviour {
 			Control.SendMessage ("ShowObject", "MovieOut");
 			MovieJSON.afterPlayMovie = null;
 			LanguageBundle.instance.init ();
-			RightMenu.instance.init ();
+			LanguageBundle.instance.init ();
 			PlayIntentVideo ();
 		} else {
 			Control.SendMessage("MenuOff");

@@ -48,4 +48,14 @@ public class ScreenControl : MonoBehaviour {
             videoCinemaRight.transform.localScale = new Vector3(ScaleX[NowXYRate] * NowXYScale, ScaleY[NowXYRate] * NowXYScale, 1f);
         }
     }
+
+    void SetScreenRateUI() {
+        foreach (ScreenRate rate in FindObjectsOfType<ScreenRate>())
+            rate.Refresh();
+    }
+
+    void SetMovieQualityUI() {
+        foreach (SettingQuality quality in FindObjectsOfType<SettingQuality>())
+            quality.Refresh();
+    }
 }

@@ -305,7 +305,7 @@ public class VideoMediaPlayer : MonoBehaviour
 
         return null;
     }
-    public void SetTopFocus(bool isActive, Transform trans) 
+    public void SetTopFocus(bool isActive, Transform trans = null) 
     {
         if (this.TopFocus == null)
         {
@@ -443,7 +443,7 @@ public class VideoMediaPlayer : MonoBehaviour
         TextCover2.SetActive(isActive);
         TextCover2.transform.position = parent.position + Vector3.up * 0.2f;
     }
-    public void SetDialogBox(bool isActive, EyeButton.callback YesCB, EyeButton.callback NoCB, string t1, string t2, string t3)
+    public void SetDialogBox(bool isActive, EyeButton.callback YesCB, EyeButton.callback NoCB = null, string t1 = null, string t2 = null, string t3 = null)
     {
         this.DialogBox.SetActive(isActive);
 
@@ -490,7 +490,7 @@ public class VideoMediaPlayer : MonoBehaviour
 		}
 	}
  
-	public void SetAlertPopup(bool isActive, string message, EyeButton.callback delegateCB=null)
+	public void SetAlertPopup(bool isActive, string message = null, EyeButton.callback delegateCB=null)
 	{
 		m_ComStickState.ShowPopup (isActive);
 
@@ -1260,7 +1260,7 @@ public class VideoMediaPlayer : MonoBehaviour
                 go.SendMessage("OnLookList");
             }
         }
-		RightMenu.instance.onLogout();
+		LanguageBundle.instance.onLogout();
 
 		PublicPhone publicPhone = FindObjectOfType<PublicPhone>();
 		publicPhone.OnClick();	

@@ -74,10 +74,10 @@ public class iOSPluginCtl : MonoBehaviour {
     /// These loaders are static, so every instance shares them, and each is created only by the
     /// first construction that finds its field null.
     /// </summary>
-    public static iOSLoader m_camera = null;
-    public static iOSLoader m_video = null;
-    public static iOSLoader m_download = null;
-    public static iOSLoader m_app = null;
+    public static iOSVideoLoader m_camera = null;
+    public static iOSVideoLoader m_video = null;
+    public static iOSVideoLoader m_download = null;
+    public static iOSVideoLoader m_app = null;
     
     //instance of every vidoe model. 
     public static iOSVideoLoader cameraCtl;
@@ -87,7 +87,7 @@ public class iOSPluginCtl : MonoBehaviour {
     /// </summary>
     public static iOSVideoLoader videoAppCtl;
     public static iOSVideoLoader inAppCtl;
-	public static iOSDownloadVideoLoader downloadVideoCtl;
+	public static iOSVideoLoader downloadVideoCtl;
 	public static iOS_BrightCtl brightCtl;
 	public static iOS_VolumeCtl volumeCtl;
 	public static iOS_KnockCtl knockCtl;
@@ -150,22 +150,26 @@ public class iOSPluginCtl : MonoBehaviour {
 		
 		if(m_app == null){
 			GameObject _app_obj = new GameObject("_iOS_VIDEO_APP");
-			m_app =  _app_obj.AddComponent(typeof(iOSLoader)) as iOSLoader;
+			m_app =  _app_obj.AddComponent(typeof(iOSVideoLoader)) as iOSVideoLoader;
+			inAppCtl = Attach(m_app, EIOSLOADER.APP, FinishToLoadInApp);
 		}
 
         if(m_camera == null){
             GameObject _camera_obj = new GameObject("_iOS_VIDEO_CAMERA");
-            m_camera = _camera_obj.AddComponent(typeof(iOSLoader)) as iOSLoader;
+            m_camera = _camera_obj.AddComponent(typeof(iOSVideoLoader)) as iOSVideoLoader;
+            cameraCtl = Attach(m_camera, EIOSLOADER.CAMERA, FinishToLoadCameraRoll);
         }
 
         if(m_video == null){
             GameObject _video_obj = new GameObject("_iOS_VIDEO_VIDEO");
-            m_video = _video_obj.AddComponent(typeof(iOSLoader)) as iOSLoader;
+            m_video = _video_obj.AddComponent(typeof(iOSVideoLoader)) as iOSVideoLoader;
+            videoAppCtl = Attach(m_video, EIOSLOADER.VIDEO, FinishToLoadVideoApp);
         }
 
         if(m_download == null){
             GameObject _down_obj = new GameObject("_iOS_VIDEO_DOWN");
-            m_download = _down_obj.AddComponent(typeof(iOSLoader)) as iOSLoader;
+            m_download = _down_obj.AddComponent(typeof(iOSVideoLoader)) as iOSVideoLoader;
+            downloadVideoCtl = Attach(m_download, EIOSLOADER.DOWNLOAD, FinishToLoadDownloadVideo);
         }
         
 		// The callbacks are static and marked MonoPInvokeCallback because under AOT on iOS native
@@ -174,6 +178,14 @@ public class iOSPluginCtl : MonoBehaviour {
 
         iOSPluginCtl.GetNativeDeviceID(new IOSPARMSTRINGCB(iOSPluginCtl.RecieveDeviceID));
 
+	}
+
+	// Gives a loader its source and the completions it reports to.
+	iOSVideoLoader Attach(iOSVideoLoader loader, EIOSLOADER mod, Action finishInfo){
+		loader.mod = (int)mod;
+		loader.FinishToLoadVideoInfo += finishInfo;
+		loader.FinishToLoadVideoFile += FinishToLoadVideoFile;
+		return loader;
 	}
 
 	/// <summary>

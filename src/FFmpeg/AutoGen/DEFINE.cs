@@ -17,7 +17,7 @@ public delegate void DelegateCB(VIDEO_INFO param);
 
 public enum EScreen
 {
-    PLANE = 0,
+    D2 = 0,
     CINEMA,
     D180,
     D360

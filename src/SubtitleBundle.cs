@@ -1,0 +1,24 @@
+using UnityEngine;
+
+// The subtitle tab: subtitle files are read in the encoding of the language, and the caption shows
+// while subtitles are on.
+public class SubtitleBundle : MonoBehaviour
+{
+	public void SetBoxLan()
+	{
+		switch (DialogueManager.lang)
+		{
+		case "jp":
+			DataBundle.SubtitleEncode = 0;
+			break;
+		case "kr":
+			DataBundle.SubtitleEncode = 2;
+			break;
+		default:
+			DataBundle.SubtitleEncode = 1;
+			break;
+		}
+		VideoMediaPlayer.instance.SpriteSetting(DataBundle.isSubtitleOn ? "icon_on" : "icon_off", GameObject.Find("SubtitleOnOff"));
+		MovieJSON.SubtitleText.transform.localScale = DataBundle.isSubtitleOn ? Vector3.one : Vector3.zero;
+	}
+}

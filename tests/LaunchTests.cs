@@ -1,0 +1,42 @@
+using Xunit;
+
+public class LaunchTests
+{
+    const string Categories = "{\"code\":\"0\",\"data\":[{\"cate_code\":\"new\",\"cate_name\":\"New\",\"cate_url\":\"%CONTENT_SERVER%/new_unity/list\",\"need_login\":\"n\"}]}";
+
+    [Fact]
+    public void VRInStopsAtTheLockScreenThenOpensThePhoneVideos()
+    {
+        using Phone phone = new Phone();
+        phone.Video("beach.mp4", 30);
+        string output = phone.Run("send Control NativeVRIn 7;tester,en,2", "wait 0.5", "show", "gaze Lock", "wait 1", "show");
+        string locked = output.Substring(0, output.LastIndexOf("--- show"));
+        Assert.Contains("Lock/TextLock1: \"Put the phone into your VR viewer\"", locked);
+        Assert.DoesNotContain("PhoneVideo", locked);
+        string menu = Phone.Last(output);
+        Assert.Contains("Login/UserID: \"tester\"", menu);
+        Assert.Contains("Phone1/MovieName: \"beach\"", menu);
+        Assert.DoesNotContain("Lock/", menu);
+        Assert.Equal("", phone.Errors);
+    }
+
+    [Fact]
+    public void NoneLaunchesAGuestInKorean()
+    {
+        using Phone phone = new Phone();
+        string menu = Phone.Last(phone.Run("send Control NativeNone kr,1", "wait 0.5", "gaze Lock", "wait 1", "show"));
+        Assert.Contains("Public/PhoneVideo: \"휴대폰\\n동영상\"", menu);
+        Assert.Contains("Login/LogButton: [icon_login]", menu);
+    }
+
+    [Fact]
+    public void CategoryMessageFillsTheOnlineTabsAndAnEmptyOneChangesNothing()
+    {
+        using Phone phone = new Phone();
+        string menu = Phone.Last(phone.Run("send Control NativeCategory " + Categories, "send Control NativeCategory",
+            "send Control NativeVRIn 7;tester,en,2", "wait 0.5", "gaze Lock", "wait 1", "gaze OnlineVideo", "wait 1", "show"));
+        Assert.Contains("Online/Catagory1: \"New\"", menu);
+        Assert.DoesNotContain("Catagory2", menu);
+        Assert.Equal("", phone.Errors);
+    }
+}
