@@ -139,7 +139,7 @@ public static class Host
         }
         MediaPlayerCtrl player = UnityEngine.Object.FindObjectOfType<MediaPlayerCtrl>();
         if (player.m_strFileName.Length > 0)
-            Console.WriteLine("player: " + player.m_strFileName + " " + player.State + " " + player.GetSeekPosition() / 1000 + "/" + player.GetDuration() / 1000 + " s");
+            Console.WriteLine("player: " + player.m_strFileName + " " + player.State + " " + player.GetSeekPosition() / 1000 + "/" + player.GetDuration() / 1000 + " s" + (GvrViewer.Instance.VRModeEnabled ? " vr" : " 2d"));
         foreach (string label in GUI.labels) Console.WriteLine("gui: " + label);
         foreach (string call in AndroidJavaClass.calls) Console.WriteLine("native: " + call);
     }

@@ -171,7 +171,11 @@ public static class Scene
         bar.right = Button(movieOut, "PageNext");
         bar.right2 = Button(movieOut, "PageLast");
         bar.m_pageList = Enumerable.Range(1, 5).Select(i => Button(movieOut, "Page" + i)).ToList();
-        foreach (GameObject page in bar.m_pageList) Add(page, "bg");
+        for (int i = 0; i < 5; i++)
+        {
+            Add(bar.m_pageList[i], "bg");
+            bar.m_pageList[i].GetComponent<EyeButton>().index = i;
+        }
 
         GameObject menu = Add(all, "Menu").Hidden();
         Texts(menu, "NowName", "NowTime", "TotalTime", "TargetTime");

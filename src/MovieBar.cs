@@ -338,7 +338,7 @@ public class MovieBar : MonoBehaviour {
 		if(totalCount > 0)
 		{
 			this.MovieBarText.GetComponent<TextMesh>().text = (movieNow + DataBundle.dataIndex) + "/" + totalCount;
-			ReDrawPage(DataBundle.dataIndex, totalCount);
+			ReDrawPage(currentPage, totalPage);
 		}
 		else
 		{

@@ -290,9 +290,9 @@ public class MovieJSON : MonoBehaviour
 	{
 		box.SetButton(false, true, true, int.Parse(item["vf_idx"]));
 		box.vv_idx = int.Parse(item["vv_idx"]);
-		box.IsSeries = item["series"] == "1";
+		box.IsSeries = (string)item["series"] == "1";
 		box.buyOK = int.Parse(item["buyok"]);
-		box.bLike = item["heart"] == "1" || VideoPluginManager.Instance.IsHeart(box.vv_idx);
+		box.bLike = (string)item["heart"] == "1" || VideoPluginManager.Instance.IsHeart(box.vv_idx);
 		box.SetMovieName(item["vv_title"]);
 		box.SetMovieTotalTime(item["vf_time"]);
 		box.SetMovieDRM(int.Parse(item["drm"]), long.Parse(item["vf_size"]), item["vf_title"]);
@@ -444,7 +444,7 @@ public class MovieJSON : MonoBehaviour
 		yield return www;
 		JSONNode json = Answer(www);
 		JSONNode item = json == null ? null : json["data"];
-		if (item != null && item["drm"] != "0")
+		if (item != null && (string)item["drm"] != "0")
 		{
 			www = new WWW(DataBundle.MMvrUrl + "/new_unity/drmcheck" + query + "&vf_title=" + WWW.EscapeURL(item["vf_title"]));
 			yield return www;

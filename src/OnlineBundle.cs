@@ -62,6 +62,10 @@ public class OnlineBundle : MonoBehaviour {
 		}
 		DataBundle.DataType = EDataType.ONLINE;
 		
+		// 검색에 쓰이는 인덱스를 저장함
+		DataBundle.NowOnlieNum = MovieJSON.catagoryStartIndex;
+		DataBundle.dataIndex = 0;
+		
 		DataBundle.vMd = MovieJSON.MakeKeyMD5();
 		if(DataBundle.NowMain == EMain.Heart){
 			DataBundle.NowJSONURL = MovieJSON.categoryUrl[DataBundle.NowOnlieNum]+
@@ -86,10 +90,6 @@ public class OnlineBundle : MonoBehaviour {
 					"&vrAgent="+DataBundle.UserAgent + 
 					"&lang="+DataBundle.MyLanguage; 
 		}
-		
-		// 검색에 쓰이는 인덱스를 저장함
-		DataBundle.NowOnlieNum = MovieJSON.catagoryStartIndex;
-		DataBundle.dataIndex = 0;
 		
 		Control.SendMessage("CallMovies");
 		VideoMediaPlayer.instance.SetTopFocus(true, CatGoList[0].transform);

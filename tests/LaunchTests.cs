@@ -2,8 +2,6 @@ using Xunit;
 
 public class LaunchTests
 {
-    const string Categories = "{\"code\":\"0\",\"data\":[{\"cate_code\":\"new\",\"cate_name\":\"New\",\"cate_url\":\"%CONTENT_SERVER%/new_unity/list\",\"need_login\":\"n\"}]}";
-
     [Fact]
     public void VRInStopsAtTheLockScreenThenOpensThePhoneVideos()
     {
@@ -33,10 +31,10 @@ public class LaunchTests
     public void CategoryMessageFillsTheOnlineTabsAndAnEmptyOneChangesNothing()
     {
         using Phone phone = new Phone();
-        string menu = Phone.Last(phone.Run("send Control NativeCategory " + Categories, "send Control NativeCategory",
+        string menu = Phone.Last(phone.Run("send Control NativeCategory " + Phone.Categories, "send Control NativeCategory",
             "send Control NativeVRIn 7;tester,en,2", "wait 0.5", "gaze Lock", "wait 1", "gaze OnlineVideo", "wait 1", "show"));
         Assert.Contains("Online/Catagory1: \"New\"", menu);
-        Assert.DoesNotContain("Catagory2", menu);
+        Assert.Contains("Online/Catagory4: \"Liked\"", menu);
         Assert.Equal("", phone.Errors);
     }
 }

@@ -12,6 +12,20 @@ public sealed class Phone : IDisposable
     public readonly Dictionary<string, string> Env = new Dictionary<string, string>();
     public string Errors = "";
 
+    // The native app's category list: two open categories and the user's own lists.
+    public const string Categories = "{\"code\":\"0\",\"data\":[" +
+        "{\"cate_code\":\"new\",\"cate_name\":\"New\",\"cate_url\":\"%CONTENT_SERVER%/new_unity/list\",\"need_login\":\"n\"}," +
+        "{\"cate_code\":\"drama\",\"cate_name\":\"Drama\",\"cate_url\":\"%CONTENT_SERVER%/new_unity/list\",\"need_login\":\"n\"}," +
+        "{\"cate_code\":\"sports\",\"cate_name\":\"Sports\",\"cate_url\":\"%CONTENT_SERVER%/new_unity/list\",\"need_login\":\"n\"}," +
+        "{\"cate_code\":\"heart_list\",\"cate_name\":\"Liked\",\"cate_url\":\"%CONTENT_SERVER%/new_unity/list\",\"need_login\":\"y\"}," +
+        "{\"cate_code\":\"buy_list\",\"cate_name\":\"Purchased\",\"cate_url\":\"%CONTENT_SERVER%/new_unity/list\",\"need_login\":\"y\"}]}";
+
+    // The native app starts VR (user 7 by default) and the user looks past the lock screen.
+    public static string[] Launch(string message = "NativeVRIn 7;tester,en,2")
+    {
+        return new[] { "send Control NativeCategory " + Categories, "send Control " + message, "wait 0.5", "gaze Lock", "wait 1" };
+    }
+
     public Phone()
     {
         ContentServer.Start(Server);
@@ -44,6 +58,7 @@ public sealed class Phone : IDisposable
         string output = host.StandardOutput.ReadToEnd();
         host.WaitForExit();
         Errors = errors.Result;
+        File.AppendAllText("/tmp/testout.txt", "=== " + string.Join(" / ", script) + "\n" + output + Errors);
         return output;
     }
 
