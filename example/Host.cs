@@ -127,7 +127,7 @@ public static class Host
             TextMesh text = t.GetComponent<TextMesh>();
             SpriteRenderer sprite = t.GetComponent<SpriteRenderer>();
             bool button = t.GetComponent<EyeButton>() != null;
-            string line = (text != null && !string.IsNullOrEmpty(text.text) ? " \"" + text.text.Replace("\n", "\\n") + "\"" : "")
+            string line = (text != null && !string.IsNullOrEmpty(text.text) ? " \"" + text.text.Replace("\n", "\\n") + "\"" + (text.fontStyle == FontStyle.Bold ? " bold" : "") : "")
                 + (sprite != null && sprite.sprite != null ? " [" + sprite.sprite.name + "]" : "")
                 + (button && t.GetComponent<EyeButton>().enable ? " (button)" : "");
             if (t.GetComponent<VideoCopyTexture>() != null || t.parent != null && t.parent.name.StartsWith("Video"))

@@ -178,15 +178,14 @@ public static class Scene
         }
 
         GameObject menu = Add(all, "Menu").Hidden();
-        Texts(menu, "NowName", "NowTime", "TotalTime", "TargetTime");
-        GameObject seekBar = Add(menu, "SeekBar", typeof(VBar)).At(0, -3, 10, 8, 0.3f).Box();
+        TopRight topRight = Add(menu, "TopRight").At(5, 3, 10).AddComponent<TopRight>();
+        GameObject playerMenu = Texts(Add(topRight.gameObject, "PlayerMenu", typeof(PlayerPart)).At(-5, -3, 0).Hidden(), "NowName", "NowTime", "TotalTime", "TargetTime");
+        GameObject seekBar = Add(playerMenu, "SeekBar", typeof(VBar)).At(0, -3, 0, 8, 0.3f).Box();
         Add(seekBar, "NowBar", typeof(ProgressBar));
         Add(seekBar, "BufferBar", typeof(ProgressBar));
         Add(seekBar, "VTarget", typeof(VTargetButton));
-        Add(menu, "Play", typeof(PlayButton));
-        GameObject bottomCenter = Add(menu, "BottomCenterMenu");
-
-        TopRight topRight = Add(all, "TopRight").At(5, 3, 10).AddComponent<TopRight>();
+        Add(playerMenu, "Play", typeof(PlayButton));
+        GameObject bottomCenter = Add(playerMenu, "BottomCenterMenu");
         topRight.Reset = Button(topRight.gameObject, "ResetButton");
         topRight.Setting = Button(topRight.gameObject, "SettingButton");
         topRight.List = Button(topRight.gameObject, "ListButton");
@@ -259,7 +258,7 @@ public static class Scene
         Button(endBox, "toReplay");
         endBox.SetActive(false);
 
-        foreach (string name in new[] { "CPU", "PlayerMenu", "PlayerBundle" }) Add(all, name, typeof(PlayerPart));
+        foreach (string name in new[] { "CPU", "PlayerBundle" }) Add(all, name, typeof(PlayerPart));
         Add(all, "PlayerOutLine", typeof(PlayerOutLine));
 
         GameObject control = Add(null, "Control", typeof(VideoMediaPlayer), typeof(MovieJSON), typeof(DialogueManager), typeof(NativeReceive),
@@ -290,7 +289,7 @@ public static class Scene
         movieJson.DownloadText = download.transform.FindChild("DownloadText").GetComponent<TextMesh>();
         control.GetComponent<DialogueManager>().VideoData = vmp.VideoMedia;
         control.GetComponent<ObjectControl>().Groups = new[] { splash, bg, locked, main, pub, phone, main.transform.FindChild("My").gameObject,
-            online, rightMenu.Lan, movie, movieOut, menu, setting, player, screen, subtitle }.Concat(videoMeshes).ToArray();
+            online, rightMenu.Lan, movie, movieOut, menu, playerMenu, setting, player, screen, subtitle }.Concat(videoMeshes).ToArray();
         EngineLoop.EndLoad();
         return stick;
     }

@@ -12,7 +12,7 @@ public class LookList : MonoBehaviour
 		VideoMediaPlayer.instance.PlayerMainOFF();
 		VideoMediaPlayer.instance.InitVideos();
 		control.SendMessage("MediaUnLoad");
-		control.SendMessage("HideObject", "Menu");
+		control.SendMessage("MenuOff");
 		control.SendMessage("HideObject", "Setting");
 		control.SendMessage("HideObject", "SplashBack");
 		AllObjectAction.isShowSetting = false;

@@ -1,7 +1,8 @@
 using UnityEngine;
 
-// Shows and hides the scene's groups by name (HideObject, ShowObject, HideAll, MenuOn, MenuOff on
-// Control). A hidden group keeps running at zero scale, so the scripts still find what is inside it.
+// Shows and hides the scene's groups by name (HideObject, ShowObject, HideAll on Control); MenuOn and
+// MenuOff show and hide the player's menu. A hidden group keeps running at zero scale, so the
+// scripts still find what is inside it.
 public class ObjectControl : MonoBehaviour
 {
 	public GameObject[] Groups;
@@ -38,11 +39,11 @@ public class ObjectControl : MonoBehaviour
 
 	void MenuOn()
 	{
-		ShowObject("Menu");
+		ShowObject("PlayerMenu");
 	}
 
 	void MenuOff()
 	{
-		HideObject("Menu");
+		HideObject("PlayerMenu");
 	}
 }

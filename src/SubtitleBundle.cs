@@ -1,11 +1,12 @@
 using UnityEngine;
 
-// The subtitle tab: subtitle files are read in the encoding of the language, and the caption shows
-// while subtitles are on.
+// The subtitle tab: subtitle files are read in the encoding of the language (read again when it
+// changes), and the caption shows while subtitles are on.
 public class SubtitleBundle : MonoBehaviour
 {
 	public void SetBoxLan()
 	{
+		int encode = DataBundle.SubtitleEncode;
 		switch (DialogueManager.lang)
 		{
 		case "jp":
@@ -18,6 +19,8 @@ public class SubtitleBundle : MonoBehaviour
 			DataBundle.SubtitleEncode = 1;
 			break;
 		}
+		if (encode != DataBundle.SubtitleEncode && DialogueManager.isSubtitleExist)
+			DialogueManager.Instance.ReLoadSubtitle();
 		VideoMediaPlayer.instance.SpriteSetting(DataBundle.isSubtitleOn ? "icon_on" : "icon_off", GameObject.Find("SubtitleOnOff"));
 		MovieJSON.SubtitleText.transform.localScale = DataBundle.isSubtitleOn ? Vector3.one : Vector3.zero;
 	}
