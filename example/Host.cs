@@ -133,7 +133,8 @@ public static class Host
             if (t.GetComponent<VideoCopyTexture>() != null || t.parent != null && t.parent.name.StartsWith("Video"))
             {
                 Material m = t.GetComponent<Renderer>().material;
-                line += " screen " + m.mainTextureScale + " at " + m.mainTextureOffset;
+                Vector3 size = t.lossyScale;
+                line += " screen " + m.mainTextureScale + " at " + m.mainTextureOffset + string.Format(" size {0:0.##} x {1:0.##}", size.x, size.y);
             }
             if (line.Length > 0) Console.WriteLine((t.parent != null ? t.parent.name + "/" : "") + t.name + ":" + line);
         }

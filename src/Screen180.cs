@@ -61,6 +61,7 @@ public class Screen180 : MonoBehaviour {
                 Control.SendMessage("DefaultHideObject", "ScTB");
 
                 DataBundle.VideoMesh = "Half";
+                DataBundle.m_eScreenMode = EScreen.D180;
             }
 
             if (tempColor.a > 0.5f) {

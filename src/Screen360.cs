@@ -60,6 +60,7 @@ public class Screen360 : MonoBehaviour {
                 Control.SendMessage("DefaultHideObject", "ScTB");
 
                 DataBundle.VideoMesh = "Sphere";
+                DataBundle.m_eScreenMode = EScreen.D360;
             }
 
             if (tempColor.a > 0.5f) {

@@ -59,6 +59,7 @@ public class ScreenCinema : MonoBehaviour {
                 Control.SendMessage("DefaultShowObject", "ScTB");
 
                 DataBundle.VideoMesh = "Cinema";
+                DataBundle.m_eScreenMode = EScreen.CINEMA;
                 Control.SendMessage("ScreenScaleChange");
             }
 

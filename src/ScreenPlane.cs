@@ -58,6 +58,7 @@ public class ScreenPlane : MonoBehaviour {
                 Control.SendMessage("DefaultShowObject", "ScTB");
 
                 DataBundle.VideoMesh = "Plane";
+                DataBundle.m_eScreenMode = EScreen.D2;
                 Control.SendMessage("ScreenScaleChange");
             }
 
