@@ -151,11 +151,19 @@ public class MovieJSON : MonoBehaviour
 	void CallPageApp() { ShowPage(); }
 	void CallPageCamera() { ShowPage(); }
 	void CallPageIVideo() { ShowPage(); }
-	void ReLoadApp() { VideoPluginManager.Instance.LoadVideoFileInfo(); }
-	void ReLoadCamera() { VideoPluginManager.Instance.LoadVideoFileInfo(); }
-	void ReLoadIVideo() { VideoPluginManager.Instance.LoadVideoFileInfo(); }
+	void ReLoadApp() { LoadSource(EDataType.APP); }
+	void ReLoadCamera() { LoadSource(EDataType.CAMERA); }
+	void ReLoadIVideo() { LoadSource(EDataType.IVIDEO); }
 
 	void CallPageDown() { VideoPluginManager.Instance.LoadVideoFileInfo(); }
+
+	// One of the phone's own sources becomes the list; it shows when the phone has loaded them.
+	void LoadSource(EDataType source)
+	{
+		DataBundle.DataType = source;
+		DataBundle.dataIndex = 0;
+		VideoPluginManager.Instance.LoadVideoFileInfo();
+	}
 
 	static iOSVideoLoader SourceLoader()
 	{

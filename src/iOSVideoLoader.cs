@@ -103,6 +103,7 @@ public class iOSVideoLoader : MonoBehaviour {
 			}
 			info = new VIDEO_INFO[numberOfVideos];
 			originalPaths = new string[numberOfVideos];
+			indexs = new int[7];
 			index = 0;
 			// For three videos this issues eighteen native requests, six for each index from 0 to
 			// 2.

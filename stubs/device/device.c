@@ -27,7 +27,7 @@
 #define DIR_LEN 1024
 #define PATH_LEN 4096
 #define MAX_QUEUE 256
-#define DOWNLOAD_SECONDS 2.0
+#define DOWNLOAD_STEP 0.01f     /* progress per poll: the app polls once a frame, 100 frames */
 
 typedef void (*send_fn)(const char *obj, const char *method, const char *msg);
 typedef void (*string_cb)(const char *s);
@@ -49,7 +49,6 @@ static struct {
     int nvideos[5];
     int running, down_mode;        /* the download in progress, if running */
     struct job cur;
-    struct timespec started;
     float progress;
     struct job queue[MAX_QUEUE];   /* files waiting after the current one */
     int nqueue;
@@ -292,7 +291,6 @@ static void start_job(const struct job *j) {
     st.cur = *j;
     st.running = 1;
     st.progress = 0.0f;
-    clock_gettime(CLOCK_MONOTONIC, &st.started);
 }
 
 /* Take the next file off the queue, or stop if there is none. */
@@ -450,13 +448,9 @@ int DownloadingDataFirst(void (*cb)(const char *title, float progress, int downM
 
 void DownloadingData(void (*cb)(float progress),
                      void (*endcb)(int status, int vv_idx, int vf_idx, float progress)) {
-    struct timespec now;
     if (!st.running)
         return;
-    clock_gettime(CLOCK_MONOTONIC, &now);
-    double elapsed = (double)(now.tv_sec - st.started.tv_sec)
-                   + (double)(now.tv_nsec - st.started.tv_nsec) / 1e9;
-    st.progress = elapsed >= DOWNLOAD_SECONDS ? 1.0f : (float)(elapsed / DOWNLOAD_SECONDS);
+    st.progress = st.progress + DOWNLOAD_STEP >= 1.0f ? 1.0f : st.progress + DOWNLOAD_STEP;
     if (cb)
         cb(st.progress);
     if (st.progress < 1.0f)
