@@ -1,6 +1,7 @@
 using UnityEngine;
 
-// On Calibration: the sensor panel, and the drift correction of the head tracking, kept in PlayerPrefs.
+// On Calibration: the sensor panel, and whether the head tracking may drift (drift 1) or is corrected
+// (drift 0), kept in PlayerPrefs.
 public class CalibrateDrift : MonoBehaviour
 {
 	public GameObject PanelSensor;
@@ -21,7 +22,7 @@ public class CalibrateDrift : MonoBehaviour
 	void OnCalibrate()
 	{
 		PlayerPrefs.SetInt("calibration", 1);
-		SetDrift(true);
+		SetDrift(false);
 		PanelSensor.transform.localScale = Vector3.zero;
 		LanguageBundle.instance.show();
 	}

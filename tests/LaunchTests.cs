@@ -15,6 +15,7 @@ public class LaunchTests
         Assert.Contains("Login/UserID: \"tester\"", menu);
         Assert.Contains("Phone1/MovieName: \"beach\"", menu);
         Assert.DoesNotContain("Lock/", menu);
+        Assert.Contains("gui: 20.0 ms (50 fps)", menu);
         Assert.Equal("", phone.Errors);
     }
 
@@ -36,5 +37,26 @@ public class LaunchTests
         Assert.Contains("Online/Catagory1: \"New\"", menu);
         Assert.Contains("Online/Catagory4: \"Liked\"", menu);
         Assert.Equal("", phone.Errors);
+    }
+
+    [Fact]
+    public void WithoutTheServerTheBundledLanguageTableGivesTheLabels()
+    {
+        using Phone phone = new Phone();
+        phone.Env["CONTENT_SERVER"] = "http://127.0.0.1:9";
+        string locked = Phone.Last(phone.Run("send Control NativeNone jp,1", "wait 0.5", "show"));
+        Assert.Contains("Lock/TextLock1: \"スマートフォンをVRビューアーに入れてください\"", locked);
+    }
+
+    [Fact]
+    public void OfflineAToastTellsSoAndHidesAfterTwoSeconds()
+    {
+        using Phone phone = new Phone();
+        phone.Env["PHONE_NETWORK"] = "none";
+        string output = phone.Run([.. Phone.Launch(), "gaze OnlineVideo", "wait 0.7", "show", "wait 2", "show"]);
+        string[] shows = output.Split("--- show");
+        Assert.Contains("toastPopup/Text_alert: \"Network error. Please try again.\"", shows[1]);
+        Assert.DoesNotContain("Online/Catagory1", shows[1]);
+        Assert.DoesNotContain("toastPopup", shows[2]);
     }
 }

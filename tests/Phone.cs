@@ -58,7 +58,6 @@ public sealed class Phone : IDisposable
         string output = host.StandardOutput.ReadToEnd();
         host.WaitForExit();
         Errors = errors.Result;
-        File.AppendAllText("/tmp/testout.txt", "=== " + string.Join(" / ", script) + "\n" + output + Errors);
         return output;
     }
 
