@@ -482,7 +482,7 @@ int GetDownloadingCount(void) { return st.running + st.nqueue; }
 void DeleteDownloadContent(int vv_idx, int vf_idx) {
     char idx[PATH_LEN];
     init_once();
-    if (st.running && st.cur.vv == vv_idx && st.cur.vf == vf_idx) {
+    if (st.running && st.cur.vv == vv_idx && (vf_idx == 0 || st.cur.vf == vf_idx)) {
         int kept = 0;                    /* cancel, dropping the rest of that series */
         for (int i = 0; i < st.nqueue; i++)
             if (st.queue[i].vv != vv_idx)
