@@ -62,29 +62,13 @@ public static class Host
 
     static IEnumerable<Transform> All()
     {
-        foreach (Transform root in EngineLoop.Roots.ToArray())
-            foreach (Transform t in Tree(root)) yield return t;
-    }
-
-    static IEnumerable<Transform> Tree(Transform t)
-    {
-        yield return t;
-        foreach (Transform child in t)
-            foreach (Transform d in Tree(child)) yield return d;
+        return EngineLoop.Roots.ToArray().SelectMany(root => EngineLoop.Subtree(root));
     }
 
     // An object by name or by the end of its path, active or not.
     static GameObject Lookup(string path)
     {
-        string[] parts = path.Split('/');
-        foreach (Transform t in All())
-        {
-            Transform p = t;
-            int i = parts.Length - 1;
-            while (i >= 0 && p != null && p.name == parts[i]) { p = p.parent; i--; }
-            if (i < 0) return t.gameObject;
-        }
-        return null;
+        return All().FirstOrDefault(t => t.MatchesPath(path.Split('/')))?.gameObject;
     }
 
     static bool Visible(GameObject go)

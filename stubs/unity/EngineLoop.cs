@@ -63,7 +63,8 @@ namespace UnityEngine
             if (c is MonoBehaviour && awakened.Add(c)) Send(c, "Awake");
         }
 
-        internal static IEnumerable<Transform> Subtree(Transform t, bool activeOnly = false)
+        // An object and everything under it, depth first (for the host too).
+        public static IEnumerable<Transform> Subtree(Transform t, bool activeOnly = false)
         {
             if (activeOnly && !t.gameObject.activeSelf) yield break;
             yield return t;

@@ -202,7 +202,8 @@ namespace UnityEngine
         }
         public Transform Find(string path) { return FindChild(path); }
 
-        internal bool MatchesPath(string[] path)
+        // Whether the path of names ends at this object (for GameObject.Find and the host).
+        public bool MatchesPath(string[] path)
         {
             Transform t = this;
             for (int i = path.Length - 1; i >= 0; i--, t = t.parentT)
