@@ -33,8 +33,10 @@ public class CalibrateDrift : MonoBehaviour
 		PlayerPrefs.SetInt("drift", DataBundle.drift);
 	}
 
+	// A VR launch starts without the sensor panel; a "gyro" launch opens it afterwards.
 	public void CheckSensor()
 	{
+		PanelSensor.transform.localScale = Vector3.zero;
 		DataBundle.drift = PlayerPrefs.GetInt("drift");
 	}
 }

@@ -194,7 +194,7 @@ public class NativeReceive : MonoBehaviour {
 			Control.SendMessage ("ShowObject", "MovieOut");
 			MovieJSON.afterPlayMovie = null;
 			LanguageBundle.instance.init ();
-			LanguageBundle.instance.init ();
+			LanguageBundle.instance.show ();
 			PlayVRBig ();
 		} else {
 			Control.SendMessage("MenuOff");
@@ -241,7 +241,7 @@ public class NativeReceive : MonoBehaviour {
 			Control.SendMessage ("ShowObject", "MovieOut");
 			MovieJSON.afterPlayMovie = null;
 			LanguageBundle.instance.init ();
-			LanguageBundle.instance.init ();
+			LanguageBundle.instance.show ();
 			PlayIntentVideo ();
 		} else {
 			Control.SendMessage("MenuOff");
@@ -567,6 +567,7 @@ public class NativeReceive : MonoBehaviour {
 		MovieJSON.MovieDownloading = DownloadStat.Ready;
 		DataBundle.UnityIntent = EStart.NONE;
         DataBundle.bAlive = false;
+		DataBundle.bStart = false;
 		SetVRMode(false);
 		VideoMediaPlayer.instance.SetBottomCenterMen(false);
 		if(DataBundle.isVideoPlay || VideoMediaPlayer.isunLoading) {

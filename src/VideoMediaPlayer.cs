@@ -477,6 +477,7 @@ public class VideoMediaPlayer : MonoBehaviour
             
             AlertBox.transform.FindChild("toastPopup/Text_alert").GetComponent<TextMesh>().text = message;
             AlertBox.transform.FindChild("toastPopup/Text_alert").GetComponent<TextMesh>().color = Color.white;
+            CancelInvoke("HideToast");
             Invoke("HideToast", 2f);
         }
     }
@@ -493,6 +494,7 @@ public class VideoMediaPlayer : MonoBehaviour
 	public void SetAlertPopup(bool isActive, string message = null, EyeButton.callback delegateCB=null)
 	{
 		m_ComStickState.ShowPopup (isActive);
+		CancelInvoke("HideToast");
 
 		AlertBox.gameObject.SetActive(isActive);
 

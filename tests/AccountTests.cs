@@ -21,8 +21,9 @@ public class AccountTests
     public void CalibrationShowsTheSensorPanelThenOffersTheDriftSwitch()
     {
         using Phone phone = new Phone();
-        string output = phone.Run([.. Phone.Launch(), "gaze CalibrationButton", "wait 1", "gaze Yes", "wait 1", "show",
-            "gaze TextCali", "wait 1", "gaze Lock", "wait 1", "show", "gaze CalibrationSetButton", "wait 1", "show"]);
+        string output = phone.Run([.. Phone.Launch("NativeVRIn 99;twice,en,2"), "gaze CalibrationButton", "wait 1", "gaze Yes", "wait 1", "show",
+            "gaze TextCali", "wait 1", "gaze Lock", "wait 1", "show", "gaze CalibrationSetButton", "wait 1", "show",
+            "gaze OnlineVideo", "wait 2.5", "show", "gaze alert_ok/Text", "wait 1", "show"]);
         string[] shows = output.Split("--- show");
         Assert.Contains("PanelSensor/SensorSetting: \"Sensor calibration\"", shows[1]);
         Assert.Contains("Lock/TextLock1", shows[1]);
@@ -32,14 +33,28 @@ public class AccountTests
         Assert.Contains("toastPopup/Text_alert: \"Drift correction off\"", shows[3]);
         Assert.Contains("gui: ", shows[3]);
         Assert.Contains("DF:1", shows[3]);
+        Assert.Contains("singlePopup/Text_alert: \"Your account was logged in on another device.\"", shows[4]);
+        Assert.Contains("native: jp.unity.NativeInterface.CloseUnity(LOGOUT)", shows[5]);
     }
 
     [Fact]
-    public void AGyroLaunchOpensTheSensorPanel()
+    public void A2DStartSetsUpTheCalibrationButton()
     {
         using Phone phone = new Phone();
-        string panel = Phone.Last(phone.Run("send Control NativeVRIn 7;tester,en,2,0,gyro", "wait 0.5", "show"));
-        Assert.Contains("PanelSensor/TextCali: \"Settings\"", panel);
+        string video = phone.Video("trip.mp4", 3);
+        string menu = Phone.Last(phone.Run("send Control NativeIntent 2d,0;,en," + video + ",Trip", "wait 1", "send Control GoToMenu", "wait 0.5",
+            "gaze CalibrationButton", "wait 1", "show"));
+        Assert.Contains("DialogBox/DialogText2: \"Calibrate the sensor?\"", menu);
+    }
+
+    [Fact]
+    public void OnlyAGyroLaunchOpensTheSensorPanel()
+    {
+        using Phone phone = new Phone();
+        string output = phone.Run("send Control NativeVRIn 7;tester,en,2,0,gyro", "wait 0.5", "show",
+            "send Control ExitVR", "wait 0.5", "send Control NativeVRIn 7;tester,en,2", "wait 0.5", "show");
+        Assert.Contains("PanelSensor/TextCali: \"Settings\"", output.Split("--- show")[1]);
+        Assert.DoesNotContain("PanelSensor", Phone.Last(output));
     }
 
     [Fact]

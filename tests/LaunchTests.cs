@@ -23,9 +23,12 @@ public class LaunchTests
     public void NoneLaunchesAGuestInKorean()
     {
         using Phone phone = new Phone();
-        string menu = Phone.Last(phone.Run("send Control NativeNone kr,1", "wait 0.5", "gaze Lock", "wait 1", "show"));
+        string output = phone.Run("send Control NativeNone kr,1", "wait 0.5", "gaze Lock", "wait 1", "show",
+            "send Control NativeNone jp,1", "wait 0.5", "gaze", "gaze Lock", "wait 1", "show");
+        string menu = output.Split("--- show")[1];
         Assert.Contains("Public/PhoneVideo: \"휴대폰\\n동영상\"", menu);
         Assert.Contains("Login/LogButton: [icon_login]", menu);
+        Assert.Contains("Public/PhoneVideo: \"スマホ\\nの動画\"", Phone.Last(output));
     }
 
     [Fact]
@@ -49,14 +52,15 @@ public class LaunchTests
     }
 
     [Fact]
-    public void OfflineAToastTellsSoAndHidesAfterTwoSeconds()
+    public void OfflineAToastTellsSoAndEachHidesAfterItsTwoSeconds()
     {
         using Phone phone = new Phone();
         phone.Env["PHONE_NETWORK"] = "none";
-        string output = phone.Run([.. Phone.Launch(), "gaze OnlineVideo", "wait 0.7", "show", "wait 2", "show"]);
+        string output = phone.Run([.. Phone.Launch(), "gaze OnlineVideo", "wait 0.7", "show", "gaze", "gaze OnlineVideo", "wait 0.7", "gaze", "wait 1.3", "show", "wait 1", "show"]);
         string[] shows = output.Split("--- show");
         Assert.Contains("toastPopup/Text_alert: \"Network error. Please try again.\"", shows[1]);
         Assert.DoesNotContain("Online/Catagory1", shows[1]);
-        Assert.DoesNotContain("toastPopup", shows[2]);
+        Assert.Contains("toastPopup", shows[2]);
+        Assert.DoesNotContain("toastPopup", shows[3]);
     }
 }

@@ -64,6 +64,7 @@ namespace UnityEngine
         }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void Invoke(string methodName, float time) { EngineLoop.invokes.Add(new EngineLoop.Call(this, methodName, Time.time + time)); }
+        public void CancelInvoke(string methodName) { EngineLoop.invokes.RemoveAll(c => c.target == this && c.method == methodName); }
     }
 
     public sealed class Coroutine
