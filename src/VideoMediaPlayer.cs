@@ -171,6 +171,14 @@ public class VideoMediaPlayer : MonoBehaviour
 
     public bool OriginScreenSize()
     {		
+        float	nWidth = VideoMedia.Call_GetVideoWidth();
+        float	nHeight = VideoMedia.Call_GetVideoHeight();
+        
+        if (nWidth <= 0 || nHeight <= 0)
+            return false;
+        
+        vtOriScale = new Vector2(nWidth, nHeight);
+        
         if(DataBundle.m_eScreenMode != EScreen.D2)
             return true;
         
@@ -183,14 +191,6 @@ public class VideoMediaPlayer : MonoBehaviour
         GameObject	vp = m_ObjVideoPlane;
         if(vp == null) return false;
 		
-        float	nWidth = VideoMedia.Call_GetVideoWidth();
-        float	nHeight = VideoMedia.Call_GetVideoHeight();
-        
-        if (nWidth <= 0 || nHeight <= 0)
-            return false;
-        
-        vtOriScale = new Vector2(nWidth, nHeight);
-        
         float	fDefRatio = fDefRatioScale;
         float	fYRatio = (fDefRatio * nHeight) / nWidth;
 		
@@ -576,7 +576,7 @@ public class VideoMediaPlayer : MonoBehaviour
 
     private void OnReady()
     {
-
+        OriginScreenSize();
     }
     
     void OnEnd()

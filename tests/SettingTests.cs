@@ -4,9 +4,9 @@ using Xunit;
 // recenter and the list button.
 public class SettingTests
 {
-    static string[] Playing(Phone phone, int seconds = 20)
+    static string[] Playing(Phone phone, int seconds = 20, string name = "walk")
     {
-        phone.Video("walk.mp4", seconds);
+        phone.Video(name + ".mp4", seconds);
         return [.. Phone.Launch(), "gaze Phone1", "gaze Phone1/MoviePlay", "wait 2", "gaze TopRight", "gaze TopRight/SettingButton", "wait 1"];
     }
 
@@ -46,8 +46,10 @@ public class SettingTests
     public void The360MeshShowsTheSphereWithTheHalvesSwappedForDU()
     {
         using Phone phone = new Phone();
-        string screen = Phone.Last(phone.Run([.. Playing(phone), "gaze SettingScreen", "wait 1", "gaze Screen360", "wait 1", "gaze ScreenReverseUD", "wait 1",
-            "show"]));
+        string output = phone.Run([.. Playing(phone, 20, "walk 360"), "gaze SettingScreen", "wait 1", "gaze ScreenPlane", "wait 1", "show",
+            "gaze Screen360", "wait 1", "gaze ScreenReverseUD", "wait 1", "show"]);
+        Assert.Contains("VideoPlane/PlaneL: screen (1.00, 1.00) at (0.00, 0.00) size 14 x 7.88", output.Split("--- show")[1]);
+        string screen = Phone.Last(output);
         Assert.Contains("VideoSphere/SpherL: screen (1.00, 0.50) at (0.00, 0.00)", screen);
         Assert.Contains("VideoSphere/SpherR: screen (1.00, 0.50) at (0.00, 0.50)", screen);
         Assert.DoesNotContain("VideoPlane", screen);
