@@ -606,8 +606,13 @@ public class VideoMediaPlayer : MonoBehaviour
 
     void OnVideoError(MediaPlayerCtrl.MEDIAPLAYER_ERROR errorCode, MediaPlayerCtrl.MEDIAPLAYER_ERROR errorCodeExtra)
     {
-        if (!DataBundle.bVRMode)
+        if (!DataBundle.bVRMode && DataBundle.m_startWithTwoD)
+        {
+            FindObjectOfType<NativeReceive>().ExitVR();
             return;
+        }
+        if (!DataBundle.bVRMode)
+            SetVRObject(true);
 
         isError = true;
        

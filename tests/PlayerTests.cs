@@ -72,6 +72,7 @@ public class PlayerTests
         string twoD = phone.Run("send Control NativeIntent 2d,0;,en," + video + ",Trip", "wait 1", "show", "wait 3", "show");
         Assert.Contains(" PLAYING 1/3 s 2d", twoD);
         Assert.Contains("native: jp.unity.NativeInterface.CloseUnity(en)", Phone.Last(twoD));
+        Assert.Contains("native: jp.unity.NativeInterface.CloseUnity(en)", phone.Run("send Control NativeIntent 2d,0;,en,/no/such.mp4,Gone", "wait 1", "show"));
     }
 
     [Fact]
