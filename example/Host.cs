@@ -77,7 +77,8 @@ public static class Host
         return go.activeInHierarchy && s.x != 0 && s.y != 0;
     }
 
-    // The gaze collider is inside the object and its parents; the head turns to the point looked at.
+    // The gaze collider is inside the object and its parents; the head turns to the point looked at
+    // on the front face of its box.
     static void Gaze(string path, float across)
     {
         GameObject target = path == null ? null : Lookup(path);
@@ -91,7 +92,7 @@ public static class Host
         }
         if (target == null) return;
         Transform head = GvrViewer.Instance.transform.FindChild("Head");
-        Vector3 point = target.transform.position + Vector3.right * (target.transform.lossyScale.x * (across - 0.5f));
+        Vector3 point = target.transform.position + Vector3.Scale(target.transform.lossyScale, new Vector3(across - 0.5f, 0, -0.5f));
         head.rotation = Quaternion.LookRotation(point - head.position);
         foreach (GameObject go in chain.Where(g => !gazed.Contains(g)))
         {

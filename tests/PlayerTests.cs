@@ -23,12 +23,12 @@ public class PlayerTests
     public void APlayingVideoShowsItsTimesAndSeeksWhereTheSeekBarIsLookedAt()
     {
         using Phone phone = new Phone();
-        phone.Video("walk.mp4", 20);
-        string menu = Phone.Last(phone.Run([.. Phone.Launch(), "gaze Phone1", "gaze Phone1/MoviePlay", "wait 2", "gaze TopRight", "gaze SeekBar 0.75", "wait 1", "show"]));
+        File.AppendAllBytes(phone.Video("walk.mp4", 75), "\0\0\0\bfree"u8); // a last box without a body
+        string menu = Phone.Last(phone.Run([.. Phone.Launch(), "gaze Phone1", "gaze Phone1/MoviePlay", "wait 2", "gaze TopRight", "gaze SeekBar 0.8", "wait 1", "show"]));
         Assert.Contains("PlayerMenu/NowName: \"walk\"", menu);
-        Assert.Contains("PlayerMenu/TotalTime: \"00:00:20\"", menu);
-        Assert.Contains("PlayerMenu/NowTime: \"00:00:15\"", menu);
-        Assert.Contains("player: " + Path.Combine(phone.Dir, "phone", "walk.mp4") + " PLAYING 15/20 s vr", menu);
+        Assert.Contains("PlayerMenu/TotalTime: \"00:01:15\"", menu);
+        Assert.Contains("PlayerMenu/NowTime: \"00:01:00\"", menu);
+        Assert.Contains("player: " + Path.Combine(phone.Dir, "phone", "walk.mp4") + " PLAYING 60/75 s vr", menu);
     }
 
     [Fact]

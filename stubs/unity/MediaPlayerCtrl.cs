@@ -78,7 +78,7 @@ public class MediaPlayerCtrl : MonoBehaviour
             string type = System.Text.Encoding.ASCII.GetString(d, at + 4, 4);
             if (size < 8 || at + size > end) break;
             int body = at + 8;
-            bool v1 = d[body] == 1;
+            bool v1 = body < end && d[body] == 1;
             if (type == "moov" || type == "trak") ReadHeader(d, body, at + size);
             else if (type == "mvhd")
                 duration = (int)(ReadUInt(d, body + (v1 ? 24 : 16), v1 ? 8 : 4) * 1000 / Math.Max(1, ReadUInt(d, body + (v1 ? 20 : 12), 4)));
