@@ -337,7 +337,7 @@ public class MovieBar : MonoBehaviour {
 		movieNow = movieNow + _Direction*DataBundle.count;
 		if(totalCount > 0)
 		{
-			this.MovieBarText.GetComponent<TextMesh>().text = (movieNow + DataBundle.dataIndex) + "/" + totalCount;
+			this.MovieBarText.GetComponent<TextMesh>().text = (currentPage + 1) + "/" + totalPage;
 			ReDrawPage(currentPage, totalPage);
 		}
 		else

@@ -13,6 +13,7 @@ public class PlayerTests
         string output = phone.Run([.. Phone.Launch(), "show", "gaze Page2", "wait 1", "show"]);
         string[] shows = output.Split("--- show");
         Assert.Contains("Phone4/MovieName: \"d\"", shows[1]);
+        Assert.Contains("MovieOut/PageText: \"1/2\"", shows[1]);
         Assert.Contains("Phone1/MovieName: \"e\"", shows[2]);
         Assert.Contains("Phone2/MovieName: \"f\"", shows[2]);
         Assert.DoesNotContain("Phone3/MovieName", shows[2]);
