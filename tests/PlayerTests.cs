@@ -13,6 +13,7 @@ public class PlayerTests
         string output = phone.Run([.. Phone.Launch(), "show", "gaze Page2", "wait 1", "show"]);
         string[] shows = output.Split("--- show");
         Assert.Contains("Phone4/MovieName: \"d\"", shows[1]);
+        Assert.Contains("MovieOut/PageText: \"1/2\"", shows[1]);
         Assert.Contains("Phone1/MovieName: \"e\"", shows[2]);
         Assert.Contains("Phone2/MovieName: \"f\"", shows[2]);
         Assert.DoesNotContain("Phone3/MovieName", shows[2]);
@@ -23,12 +24,12 @@ public class PlayerTests
     public void APlayingVideoShowsItsTimesAndSeeksWhereTheSeekBarIsLookedAt()
     {
         using Phone phone = new Phone();
-        phone.Video("walk.mp4", 20);
-        string menu = Phone.Last(phone.Run([.. Phone.Launch(), "gaze Phone1", "gaze Phone1/MoviePlay", "wait 2", "gaze TopRight", "gaze SeekBar 0.75", "wait 1", "show"]));
+        File.AppendAllBytes(phone.Video("walk.mp4", 75), "\0\0\0\bfree"u8); // a last box without a body
+        string menu = Phone.Last(phone.Run([.. Phone.Launch(), "gaze Phone1", "gaze Phone1/MoviePlay", "wait 2", "gaze TopRight", "gaze SeekBar 0.8", "wait 1", "show"]));
         Assert.Contains("PlayerMenu/NowName: \"walk\"", menu);
-        Assert.Contains("PlayerMenu/TotalTime: \"00:00:20\"", menu);
-        Assert.Contains("PlayerMenu/NowTime: \"00:00:15\"", menu);
-        Assert.Contains("player: " + Path.Combine(phone.Dir, "phone", "walk.mp4") + " PLAYING 15/20 s vr", menu);
+        Assert.Contains("PlayerMenu/TotalTime: \"00:01:15\"", menu);
+        Assert.Contains("PlayerMenu/NowTime: \"00:01:00\"", menu);
+        Assert.Contains("player: " + Path.Combine(phone.Dir, "phone", "walk.mp4") + " PLAYING 60/75 s vr", menu);
     }
 
     [Fact]
@@ -72,6 +73,7 @@ public class PlayerTests
         string twoD = phone.Run("send Control NativeIntent 2d,0;,en," + video + ",Trip", "wait 1", "show", "wait 3", "show");
         Assert.Contains(" PLAYING 1/3 s 2d", twoD);
         Assert.Contains("native: jp.unity.NativeInterface.CloseUnity(en)", Phone.Last(twoD));
+        Assert.Contains("native: jp.unity.NativeInterface.CloseUnity(en)", phone.Run("send Control NativeIntent 2d,0;,en,/no/such.mp4,Gone", "wait 1", "show"));
     }
 
     [Fact]
