@@ -330,6 +330,7 @@ public class MovieJSON : MonoBehaviour
 	public void DeleteContent(int vv_idx)
 	{
 		StopProc();
+		VideoPluginManager.Instance.SetHeartList(vv_idx, 0);
 		running = StartCoroutine(Delete(vv_idx));
 	}
 
