@@ -59,7 +59,7 @@ public class MyHeart : MonoBehaviour {
                     VideoMediaPlayer.instance.SetDialogBox(true, CallLogin, null, LanguageChange.instance.LookupByIndex("53"), LanguageChange.instance.LookupByIndex("54"), LanguageChange.instance.LookupByIndex("55"));
                     return;
                 }
-                DataBundle.count = DataBundle.Onlinecount;
+                VideoMediaPlayer.instance.SetMovieBox(1);
                 OnlineBundle.ResetCategoryMenu(CategoryMenu.My, null);
                 OnlineBundle.instance.SerieseBundle.SetOnlineSeries(false, null);
                 MovieJSON.catagoryStartIndex = 0;

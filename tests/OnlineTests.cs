@@ -47,14 +47,18 @@ public class OnlineTests
     public void ALikeAddsToTheLikedListWhereItCanBeDeleted()
     {
         using Phone phone = new Phone();
-        string output = phone.Run([.. Online, "gaze Online2", "gaze Online2/Buttons/MovieLike", "wait 1", "show",
-            "gaze Catagory4", "wait 1", "show", "gaze Online1", "gaze Online1/Buttons/MovieDel", "wait 1", "gaze Yes", "wait 1", "show"]);
+        string output = phone.Run([.. Phone.Launch(), "gaze MyHeart", "wait 1", "gaze Online2", "gaze Online2/Buttons/MovieLike", "wait 1", "show",
+            "gaze Catagory4", "wait 1", "show", "gaze Online1", "gaze Online1/Buttons/MovieDel", "wait 1", "gaze Yes", "wait 1", "show",
+            "gaze Catagory1", "wait 2", "show", "gaze Online2", "gaze Online2/Buttons/MovieLike", "wait 1", "show"]);
         string[] shows = output.Split("--- show");
+        Assert.Contains("Online2/MovieName: \"Mountain Flight\"", shows[1]);
         Assert.Contains("toastPopup/Text_alert: \"Added to your likes\"", shows[1]);
         Assert.Contains("Buttons/MovieLike: [icon_like_sel]", shows[1]);
         Assert.Contains("Online1/MovieName: \"Mountain Flight\"", shows[2]);
         Assert.Contains("toastPopup/Text_alert: \"Deleted\"", shows[3]);
         Assert.Contains("Movie/NoList: \"No videos\"", shows[3]);
+        Assert.DoesNotContain("[icon_like_sel]", shows[4]);
+        Assert.Contains("\"Added to your likes\"", shows[5]);
         Assert.Equal("", phone.Errors);
     }
 
