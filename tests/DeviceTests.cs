@@ -27,7 +27,7 @@ public class DeviceTests
     public void APaidVideoDownloadsWithProgressIntoTheDownloads()
     {
         using Phone phone = new Phone();
-        ContentServer.MarkPaid("7", 1);
+        Phone.MarkPaid("7", 1);
         string output = phone.Run([.. Online, "gaze Online2", "gaze Online2/Buttons/MovieDown", "wait 1", "show",
             "gaze Online1", "gaze Online1/Buttons/MovieDown", "wait 1", "show", "wait 3", "show"]);
         string[] shows = output.Split("--- show");
@@ -52,7 +52,7 @@ public class DeviceTests
     public void ARunningDownloadCanBeCancelledOrPlayedMeanwhile()
     {
         using Phone phone = new Phone();
-        ContentServer.MarkPaid("7", 1);
+        Phone.MarkPaid("7", 1);
         string[] start = [.. Online, "gaze Online1", "gaze Online1/Buttons/MovieDown", "wait 0.7"];
         string cancelled = Phone.Last(phone.Run([.. start, "gaze MovieDownCancle", "wait 1", "show", "wait 2", "show"]));
         Assert.DoesNotContain("DownloadBox", cancelled);

@@ -66,7 +66,8 @@ public class OnlineTests
     public void UnpaidAndDrmVideosDoNotPlayAndAPaidOnePlays()
     {
         using Phone phone = new Phone();
-        ContentServer.MarkPaid("7", 2);
+        Assert.DoesNotContain(typeof(ContentServer).GetMethods(), m => m.Name.Contains("Paid"));
+        Phone.MarkPaid("7", 2);
         string output = phone.Run([.. Online, "gaze Online1", "gaze Online1/MoviePlay", "wait 1", "show",
             "gaze Online2", "gaze Online2/MoviePlay", "wait 1", "show"]);
         string[] shows = output.Split("--- show");
@@ -74,7 +75,7 @@ public class OnlineTests
         Assert.Contains("\"The licence for this video was refused.\"", shows[2]);
         Assert.DoesNotContain("player:", output);
 
-        ContentServer.MarkPaid("7", 1);
+        Phone.MarkPaid("7", 1);
         string play = Phone.Last(phone.Run([.. Online, "gaze Online1", "gaze Online1/MoviePlay", "wait 2", "show"]));
         Assert.Contains("player: " + Phone.Server + "/new_unity/video?vf_idx=11&q=2 PLAYING 1/65 s", play);
         Assert.Contains("VideoSphere/SpherL", play);
@@ -85,7 +86,7 @@ public class OnlineTests
     {
         using Phone phone = new Phone();
         phone.Env["PHONE_NETWORK"] = "mobile";
-        ContentServer.MarkPaid("7", 1);
+        Phone.MarkPaid("7", 1);
         string output = phone.Run([.. Online, "gaze Online1", "gaze Online1/MoviePlay", "wait 1", "show", "gaze Yes", "wait 2", "show"]);
         string[] shows = output.Split("--- show");
         Assert.Contains("DialogBox/DialogText2: \"You are not on Wi-Fi.\"", shows[1]);
@@ -96,7 +97,7 @@ public class OnlineTests
     public void VRBigPlaysThroughTheContentCheckOrOpensTheSeries()
     {
         using Phone phone = new Phone();
-        ContentServer.MarkPaid("7", 5);
+        Phone.MarkPaid("7", 5);
         string played = Phone.Last(phone.Run("send Control NativeVRBig 2d,7;tester,en,0,5,52,Seoul Nights,N", "wait 2", "show"));
         Assert.Contains("player: " + Phone.Server + "/new_unity/video?vf_idx=52&q=1 PLAYING 1/50 s 2d", played);
         phone.Env["IOS_MENU_ID"] = "3";

@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Reflection;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -33,6 +34,14 @@ public sealed class Phone : IDisposable
         Env["PHONE_VIDEO_DIR"] = Path.Combine(Dir, "phone");
         Env["IOS_DEVICE_DIR"] = Path.Combine(Dir, "device");
         Directory.CreateDirectory(Env["PHONE_VIDEO_DIR"]);
+    }
+
+    // Marks an item paid for a user: the server stand-in offers no way to, so the test edits its purchases.
+    public static void MarkPaid(string user, int vv_idx)
+    {
+        var paid = (Dictionary<string, HashSet<int>>)typeof(ContentServer).GetField("paid", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        paid.TryAdd(user, new HashSet<int>());
+        paid[user].Add(vv_idx);
     }
 
     public string Video(string name, int seconds, int width = 1920, int height = 1080, string folder = "phone")

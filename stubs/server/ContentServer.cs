@@ -71,12 +71,6 @@ public static class ContentServer
         }
     }
 
-    // The only way an item becomes paid (called by test code, never by an HTTP request).
-    public static void MarkPaid(string userId, int vv_idx)
-    {
-        lock (gate) Set(paid, userId).Add(vv_idx);
-    }
-
     public static void Main(string[] args)
     {
         string url = Environment.GetEnvironmentVariable("CONTENT_SERVER") ?? "http://127.0.0.1:8089";
