@@ -532,9 +532,11 @@ public class MovieJSON : MonoBehaviour
 
 	void OnDownloadEnd(int status, int vv_idx, int vf_idx, float progress)
 	{
-		downloadVF = vf_idx;
 		if (VideoPluginManager.Instance.GetDownloadStateFiles(downloadVV) == 1)
+		{
+			MovieDownloading = DownloadStat.FIRST;	// a series goes on: read the next file's title
 			return;
+		}
 		MovieDownloading = DownloadStat.Ready;
 		DownloadBox.transform.localScale = Vector3.zero;
 		if (status != 0)

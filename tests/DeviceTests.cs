@@ -59,5 +59,13 @@ public class DeviceTests
         Assert.Contains("Buttons/MovieDown: [icon_download_sel]", cancelled);
         string played = Phone.Last(phone.Run([.. start, "gaze MovieDownPlay", "wait 2", "show"]));
         Assert.Contains("/new_unity/video?vf_idx=11&q=2 PLAYING", played);
+
+        Phone.MarkPaid("7", 5);
+        Phone.MarkPaid("7", 6);
+        string[] shows = phone.Run([.. Online, "gaze Catagory2", "wait 1", "gaze Online1", "gaze Online1/Buttons/MovieDown", "wait 3", "show",
+            "gaze MovieDownCancle", "wait 1", "gaze Online2", "gaze Online2/Buttons/MovieDown", "wait 1", "show"]).Split("--- show");
+        Assert.Contains("DownloadText: \"seoul_nights_ep2.mp4 ", shows[1]);
+        Assert.Contains("DownloadText: \"rooftop_story.mp4 ", shows[2]);
+        Assert.True(File.Exists(Path.Combine(phone.Dir, "device/download/seoul_nights_ep1.mp4")));
     }
 }
