@@ -38,13 +38,17 @@ public class DeviceTests
         Assert.Contains("Buttons/MovieDown: [icon_download_sel2]", shows[3]);
 
         phone.Env["IOS_MENU_ID"] = "2";
+        phone.Video("mine.mp4", 5, folder: "device/download");
+        string[] delete = ["gaze Online1", "gaze Online1/Buttons/MovieDel", "wait 1", "gaze Yes", "wait 1", "show"];
         string downloads = phone.Run([.. Phone.Launch(), "show", "gaze Online1", "gaze Online1/MoviePlay", "wait 2", "show",
-            "gaze TopRight", "gaze TopRight/ListButton", "wait 1", "gaze Online1", "gaze Online1/Buttons/MovieDel", "wait 1", "gaze Yes", "wait 1", "show"]);
+            "gaze TopRight", "gaze TopRight/ListButton", "wait 1", "gaze Catagory1", "wait 1", .. delete, .. delete]);
         shows = downloads.Split("--- show");
         Assert.Contains("Online1/MovieName: \"city_lights_360\"", shows[1]);
         Assert.Contains("/download/city_lights_360.mp4 PLAYING 1/65 s", shows[2]);
         Assert.Contains("toastPopup/Text_alert: \"Deleted\"", shows[3]);
         Assert.DoesNotContain("city_lights_360", shows[3]);
+        Assert.Contains("Online1/MovieName: \"mine\"", shows[3]);
+        Assert.Contains("Movie/NoList", shows[4]);
         Assert.Equal("", phone.Errors);
     }
 

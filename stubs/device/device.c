@@ -495,4 +495,8 @@ void DeleteDownloadContent(int vv_idx, int vf_idx) {
         idx[strlen(idx) - 4] = '\0';     /* the video beside its sidecar */
         remove(idx);
     }
+    if (vv_idx == 0 && vf_idx >= 0 && vf_idx < st.nvideos[4]) {
+        snprintf(idx, sizeof idx, "%s/download/%s", st.dir, st.videos[4][vf_idx]);
+        remove(idx);                     /* listed without a sidecar: vf_idx is its place in the list */
+    }
 }
