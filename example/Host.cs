@@ -112,7 +112,7 @@ public static class Host
             SpriteRenderer sprite = t.GetComponent<SpriteRenderer>();
             bool button = t.GetComponent<EyeButton>() != null;
             string line = (text != null && !string.IsNullOrEmpty(text.text) ? " \"" + text.text.Replace("\n", "\\n") + "\"" + (text.fontStyle == FontStyle.Bold ? " bold" : "") : "")
-                + (sprite != null && sprite.sprite != null ? " [" + sprite.sprite.name + "]" : "")
+                + (sprite != null && sprite.sprite != null ? " [" + sprite.sprite.name + (sprite.sprite.texture != null ? " " + sprite.sprite.texture.width + "x" + sprite.sprite.texture.height : "") + "]" : "")
                 + (button && t.GetComponent<EyeButton>().enable ? " (button)" : "");
             if (t.GetComponent<VideoCopyTexture>() != null || t.parent != null && t.parent.name.StartsWith("Video"))
             {

@@ -229,9 +229,11 @@ public class MovieJSON : MonoBehaviour
 		GameObject.Find("LoadingAim").SendMessage("LoadingHide");
 	}
 
-	static Sprite BlankSprite(string name)
+	// A thumbnail's sprite named after its address: the loaded picture, else a blank placeholder.
+	static Sprite BlankSprite(string name, Texture2D picture = null)
 	{
-		Sprite sprite = Sprite.Create(new Texture2D(160, 90), new Rect(0, 0, 160, 90), new Vector2(0.5f, 0.5f));
+		Texture2D texture = picture ?? new Texture2D(160, 90);
+		Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 		sprite.name = name;
 		return sprite;
 	}
@@ -284,10 +286,11 @@ public class MovieJSON : MonoBehaviour
 		isOnlineIMGLoading = true;
 		for (int i = 0; i < onlineItems.Count && i < boxes.Length; i++)
 		{
-			yield return null;
+			WWW thumb = new WWW(onlineItems[i]["vf_thumb"]);
+			yield return thumb;
 			if (DataBundle.isDataChange)
 				break;
-			boxes[i].SetSprite(BlankSprite(onlineItems[i]["vf_thumb"]), Vector3.one);
+			boxes[i].SetSprite(BlankSprite(onlineItems[i]["vf_thumb"], thumb.error == null ? thumb.texture : null), Vector3.one);
 		}
 		isOnlineIMGLoading = false;
 		DataBundle.isDataChange = false;

@@ -13,6 +13,7 @@ public class OnlineTests
         string[] shows = output.Split("--- show");
         Assert.Contains("Online1/MovieName: \"City Lights 360\"", shows[1]);
         Assert.Contains("Online4/MovieName: \"Live Concert\"", shows[1]);
+        Assert.Contains("Online4/Thumb: [" + Phone.Server + "/thumb/14.jpg 1x1]", shows[1]);
         Assert.Contains("Online1/MovieName: \"Courtside Basketba\\nll\"", shows[2]);
         Assert.DoesNotContain("Online2/MovieName", shows[2]);
         Assert.Contains("Online/Catagory1: \"Purchased\"", shows[3]);

@@ -1,6 +1,6 @@
 // Stand-in for the app's content / billing / licence server: a small local HTTP server
 // that answers the /new_unity/* calls from catalogue.json, keeps likes and purchases in
-// memory, always refuses DRM licences and serves tiny fake MP4 headers as "videos".
+// memory, always refuses DRM licences and serves tiny fake MP4 headers as "videos" and blank thumbnails.
 using System.Buffers.Binary;
 using System.Collections.Specialized;
 using System.Net;
@@ -30,6 +30,8 @@ public static class ContentServer
     static Dictionary<string, HashSet<int>> paid = new Dictionary<string, HashSet<int>>();
     static Dictionary<string, HashSet<int>> hearts = new Dictionary<string, HashSet<int>>();
 
+    // Each item's thumbnail: a blank white 1 x 1 PNG.
+    static readonly byte[] blankPng = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAAAAAA6fptVAAAACklEQVR4nGP4DwABAQEAsTj2FAAAAABJRU5ErkJggg==");
     static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
     // JSON endpoints: (query, user id) -> answer
@@ -272,7 +274,8 @@ public static class ContentServer
             {
                 bool download = path == "/new_unity/download";
                 if (path == "/new_unity/video") SendMp4(res, FindFile(Num(q["vf_idx"])));
-                else if (!download && !routes.ContainsKey(path)) res.StatusCode = 404;   // also /thumb/*
+                else if (path.StartsWith("/thumb/") && FindFile(Num(Path.GetFileNameWithoutExtension(path))) != null) Send(res, "image/png", blankPng);
+                else if (!download && !routes.ContainsKey(path)) res.StatusCode = 404;
                 else if (path != "/new_unity/language" && duplicatedUsers.Contains(user)) SendJson(res, Error("56", "3"));
                 else if (download) SendMp4(res, PlayItem(q));
                 else SendJson(res, routes[path](q, user));

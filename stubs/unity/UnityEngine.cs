@@ -5,6 +5,7 @@
  * Resources from a folder, GUI labels, a box-collider raycast). EngineLoop drives the scripts.
  */
 using System;
+using System.Buffers.Binary;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -472,6 +473,11 @@ namespace UnityEngine
         }
 
         public string data { get { return text; } }
+        // The answer's picture, sized from its PNG header (no pixels are decoded); like Unity, 8 x 8 if it is none.
+        public Texture2D texture
+        {
+            get { return bytes.Length >= 24 && System.Text.Encoding.ASCII.GetString(bytes, 1, 3) == "PNG" ? new Texture2D(BinaryPrimitives.ReadInt32BigEndian(bytes.AsSpan(16)), BinaryPrimitives.ReadInt32BigEndian(bytes.AsSpan(20))) : new Texture2D(8, 8); }
+        }
         public void Dispose() { }
         public static string EscapeURL(string s) { return System.Net.WebUtility.UrlEncode(s); }
         public static string UnEscapeURL(string s) { return System.Net.WebUtility.UrlDecode(s); }
