@@ -27,7 +27,7 @@ public class DeviceTests
     public void APaidVideoDownloadsWithProgressIntoTheDownloads()
     {
         using Phone phone = new Phone();
-        ContentServer.MarkPaid("7", 1);
+        Phone.MarkPaid("7", 1);
         string output = phone.Run([.. Online, "gaze Online2", "gaze Online2/Buttons/MovieDown", "wait 1", "show",
             "gaze Online1", "gaze Online1/Buttons/MovieDown", "wait 1", "show", "wait 3", "show"]);
         string[] shows = output.Split("--- show");
@@ -38,13 +38,17 @@ public class DeviceTests
         Assert.Contains("Buttons/MovieDown: [icon_download_sel2]", shows[3]);
 
         phone.Env["IOS_MENU_ID"] = "2";
+        phone.Video("mine.mp4", 5, folder: "device/download");
+        string[] delete = ["gaze Online1", "gaze Online1/Buttons/MovieDel", "wait 1", "gaze Yes", "wait 1", "show"];
         string downloads = phone.Run([.. Phone.Launch(), "show", "gaze Online1", "gaze Online1/MoviePlay", "wait 2", "show",
-            "gaze TopRight", "gaze TopRight/ListButton", "wait 1", "gaze Online1", "gaze Online1/Buttons/MovieDel", "wait 1", "gaze Yes", "wait 1", "show"]);
+            "gaze TopRight", "gaze TopRight/ListButton", "wait 1", "gaze Catagory1", "wait 1", .. delete, .. delete]);
         shows = downloads.Split("--- show");
         Assert.Contains("Online1/MovieName: \"city_lights_360\"", shows[1]);
         Assert.Contains("/download/city_lights_360.mp4 PLAYING 1/65 s", shows[2]);
         Assert.Contains("toastPopup/Text_alert: \"Deleted\"", shows[3]);
         Assert.DoesNotContain("city_lights_360", shows[3]);
+        Assert.Contains("Online1/MovieName: \"mine\"", shows[3]);
+        Assert.Contains("Movie/NoList", shows[4]);
         Assert.Equal("", phone.Errors);
     }
 
@@ -52,12 +56,20 @@ public class DeviceTests
     public void ARunningDownloadCanBeCancelledOrPlayedMeanwhile()
     {
         using Phone phone = new Phone();
-        ContentServer.MarkPaid("7", 1);
+        Phone.MarkPaid("7", 1);
         string[] start = [.. Online, "gaze Online1", "gaze Online1/Buttons/MovieDown", "wait 0.7"];
         string cancelled = Phone.Last(phone.Run([.. start, "gaze MovieDownCancle", "wait 1", "show", "wait 2", "show"]));
         Assert.DoesNotContain("DownloadBox", cancelled);
         Assert.Contains("Buttons/MovieDown: [icon_download_sel]", cancelled);
         string played = Phone.Last(phone.Run([.. start, "gaze MovieDownPlay", "wait 2", "show"]));
         Assert.Contains("/new_unity/video?vf_idx=11&q=2 PLAYING", played);
+
+        Phone.MarkPaid("7", 5);
+        Phone.MarkPaid("7", 6);
+        string[] shows = phone.Run([.. Online, "gaze Catagory2", "wait 1", "gaze Online1", "gaze Online1/Buttons/MovieDown", "wait 3", "show",
+            "gaze MovieDownCancle", "wait 1", "gaze Online2", "gaze Online2/Buttons/MovieDown", "wait 1", "show"]).Split("--- show");
+        Assert.Contains("DownloadText: \"seoul_nights_ep2.mp4 ", shows[1]);
+        Assert.Contains("DownloadText: \"rooftop_story.mp4 ", shows[2]);
+        Assert.True(File.Exists(Path.Combine(phone.Dir, "device/download/seoul_nights_ep1.mp4")));
     }
 }

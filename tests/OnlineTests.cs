@@ -13,6 +13,7 @@ public class OnlineTests
         string[] shows = output.Split("--- show");
         Assert.Contains("Online1/MovieName: \"City Lights 360\"", shows[1]);
         Assert.Contains("Online4/MovieName: \"Live Concert\"", shows[1]);
+        Assert.Contains("Online4/Thumb: [" + Phone.Server + "/thumb/14.jpg 1x1]", shows[1]);
         Assert.Contains("Online1/MovieName: \"Courtside Basketba\\nll\"", shows[2]);
         Assert.DoesNotContain("Online2/MovieName", shows[2]);
         Assert.Contains("Online/Catagory1: \"Purchased\"", shows[3]);
@@ -47,14 +48,18 @@ public class OnlineTests
     public void ALikeAddsToTheLikedListWhereItCanBeDeleted()
     {
         using Phone phone = new Phone();
-        string output = phone.Run([.. Online, "gaze Online2", "gaze Online2/Buttons/MovieLike", "wait 1", "show",
-            "gaze Catagory4", "wait 1", "show", "gaze Online1", "gaze Online1/Buttons/MovieDel", "wait 1", "gaze Yes", "wait 1", "show"]);
+        string output = phone.Run([.. Phone.Launch(), "gaze MyHeart", "wait 1", "gaze Online2", "gaze Online2/Buttons/MovieLike", "wait 1", "show",
+            "gaze Catagory4", "wait 1", "show", "gaze Online1", "gaze Online1/Buttons/MovieDel", "wait 1", "gaze Yes", "wait 1", "show",
+            "gaze Catagory1", "wait 2", "show", "gaze Online2", "gaze Online2/Buttons/MovieLike", "wait 1", "show"]);
         string[] shows = output.Split("--- show");
+        Assert.Contains("Online2/MovieName: \"Mountain Flight\"", shows[1]);
         Assert.Contains("toastPopup/Text_alert: \"Added to your likes\"", shows[1]);
         Assert.Contains("Buttons/MovieLike: [icon_like_sel]", shows[1]);
         Assert.Contains("Online1/MovieName: \"Mountain Flight\"", shows[2]);
         Assert.Contains("toastPopup/Text_alert: \"Deleted\"", shows[3]);
         Assert.Contains("Movie/NoList: \"No videos\"", shows[3]);
+        Assert.DoesNotContain("[icon_like_sel]", shows[4]);
+        Assert.Contains("\"Added to your likes\"", shows[5]);
         Assert.Equal("", phone.Errors);
     }
 
@@ -62,7 +67,8 @@ public class OnlineTests
     public void UnpaidAndDrmVideosDoNotPlayAndAPaidOnePlays()
     {
         using Phone phone = new Phone();
-        ContentServer.MarkPaid("7", 2);
+        Assert.DoesNotContain(typeof(ContentServer).GetMethods(), m => m.Name.Contains("Paid"));
+        Phone.MarkPaid("7", 2);
         string output = phone.Run([.. Online, "gaze Online1", "gaze Online1/MoviePlay", "wait 1", "show",
             "gaze Online2", "gaze Online2/MoviePlay", "wait 1", "show"]);
         string[] shows = output.Split("--- show");
@@ -70,7 +76,7 @@ public class OnlineTests
         Assert.Contains("\"The licence for this video was refused.\"", shows[2]);
         Assert.DoesNotContain("player:", output);
 
-        ContentServer.MarkPaid("7", 1);
+        Phone.MarkPaid("7", 1);
         string play = Phone.Last(phone.Run([.. Online, "gaze Online1", "gaze Online1/MoviePlay", "wait 2", "show"]));
         Assert.Contains("player: " + Phone.Server + "/new_unity/video?vf_idx=11&q=2 PLAYING 1/65 s", play);
         Assert.Contains("VideoSphere/SpherL", play);
@@ -81,7 +87,7 @@ public class OnlineTests
     {
         using Phone phone = new Phone();
         phone.Env["PHONE_NETWORK"] = "mobile";
-        ContentServer.MarkPaid("7", 1);
+        Phone.MarkPaid("7", 1);
         string output = phone.Run([.. Online, "gaze Online1", "gaze Online1/MoviePlay", "wait 1", "show", "gaze Yes", "wait 2", "show"]);
         string[] shows = output.Split("--- show");
         Assert.Contains("DialogBox/DialogText2: \"You are not on Wi-Fi.\"", shows[1]);
@@ -92,7 +98,7 @@ public class OnlineTests
     public void VRBigPlaysThroughTheContentCheckOrOpensTheSeries()
     {
         using Phone phone = new Phone();
-        ContentServer.MarkPaid("7", 5);
+        Phone.MarkPaid("7", 5);
         string played = Phone.Last(phone.Run("send Control NativeVRBig 2d,7;tester,en,0,5,52,Seoul Nights,N", "wait 2", "show"));
         Assert.Contains("player: " + Phone.Server + "/new_unity/video?vf_idx=52&q=1 PLAYING 1/50 s 2d", played);
         phone.Env["IOS_MENU_ID"] = "3";
