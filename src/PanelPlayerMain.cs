@@ -14,15 +14,23 @@ public class PanelPlayerMain : MonoBehaviour
 		VideoMediaPlayer.instance.VideoMedia.OnEnd2d = null;
 	}
 
-	// A 2D start from the phone goes back to it; otherwise VR comes back with the end popup.
-	void OnEnd2d()
+	// Leaving 2D at the end or on an error: a 2D start from the phone goes back to it (false);
+	// otherwise VR comes back (true).
+	public static bool Leave2d()
 	{
 		if (DataBundle.m_startWithTwoD)
 		{
 			FindObjectOfType<NativeReceive>().ExitVR();
-			return;
+			return false;
 		}
 		VideoMediaPlayer.instance.SetVRObject(true);
-		VideoMediaPlayer.instance.SetMovieEndPopup(true);
+		return true;
+	}
+
+	// At the end, VR comes back with the end popup.
+	void OnEnd2d()
+	{
+		if (Leave2d())
+			VideoMediaPlayer.instance.SetMovieEndPopup(true);
 	}
 }

@@ -608,13 +608,8 @@ public class VideoMediaPlayer : MonoBehaviour
 
     void OnVideoError(MediaPlayerCtrl.MEDIAPLAYER_ERROR errorCode, MediaPlayerCtrl.MEDIAPLAYER_ERROR errorCodeExtra)
     {
-        if (!DataBundle.bVRMode && DataBundle.m_startWithTwoD)
-        {
-            FindObjectOfType<NativeReceive>().ExitVR();
+        if (!DataBundle.bVRMode && !PanelPlayerMain.Leave2d())
             return;
-        }
-        if (!DataBundle.bVRMode)
-            SetVRObject(true);
 
         isError = true;
        
