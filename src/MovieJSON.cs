@@ -227,6 +227,24 @@ public class MovieJSON : MonoBehaviour
 		}
 		SetMovieBar(movies.Count, Math.Max(0, Math.Min(boxes.Length, movies.Count - DataBundle.dataIndex)));
 		GameObject.Find("LoadingAim").SendMessage("LoadingHide");
+		StopProc();
+		running = StartCoroutine(LoadThumbs());
+	}
+
+	// The page's thumbnails from the pictures the phone names, as the online list loads its own.
+	IEnumerator LoadThumbs()
+	{
+		for (int i = 0; i < boxes.Length && DataBundle.dataIndex + i < movies.Count; i++)
+		{
+			string path = movies[DataBundle.dataIndex + i].ThumbPath;
+			if (string.IsNullOrEmpty(path))
+				continue;
+			WWW thumb = new WWW("file://" + path);
+			yield return thumb;
+			if (thumb.error == null)
+				boxes[i].SetSprite(BlankSprite(path, thumb.texture), Vector3.one);
+		}
+		running = null;
 	}
 
 	// A thumbnail's sprite named after its address: the loaded picture, else a blank placeholder.

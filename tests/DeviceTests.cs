@@ -10,6 +10,7 @@ public class DeviceTests
     {
         using Phone phone = new Phone();
         string camera = phone.Video("roll.mp4", 10, folder: "device/camera");
+        File.WriteAllBytes(Path.ChangeExtension(camera, ".png"), [0x89, 0x50, 0x4E, 0x47, 13, 10, 26, 10, 0, 0, 0, 13, 0x49, 0x48, 0x44, 0x52, 0, 0, 0, 48, 0, 0, 0, 27]);
         phone.Video("library.mov", 70, folder: "device/video");
         phone.Video("inapp.mp4", 5, folder: "device/app");
         string output = phone.Run([.. Phone.Launch(), "send Control ReLoadCamera", "wait 0.5", "show", "send Control ReLoadIVideo", "wait 0.5", "show",
@@ -17,6 +18,8 @@ public class DeviceTests
         string[] shows = output.Split("--- show");
         Assert.Contains("Phone1/MovieName: \"roll\"", shows[1]);
         Assert.Contains("Phone1/MovieTotalTime: \"00:00:10\"", shows[1]);
+        Assert.Contains("Phone1/Thumb: [" + Path.ChangeExtension(camera, ".png") + " 48x27]", shows[1]);
+        Assert.Contains("Phone1/Thumb: [ 160x90]", shows[2]);
         Assert.Contains("Phone1/MovieName: \"library\"", shows[2]);
         Assert.Contains("Phone1/MovieTotalTime: \"00:01:10\"", shows[2]);
         Assert.Contains("player: file://" + camera + " PLAYING 1/10 s", shows[3]);

@@ -456,16 +456,21 @@ namespace UnityEngine
         public string error;
         public bool isDone = true;
 
-        // The request completes before the constructor returns, so a coroutine resumes on the next frame.
+        // The request (HTTP, or a file:// address read from disk) completes before the constructor returns, so a coroutine resumes on the next frame.
         public WWW(string url)
         {
             this.url = url;
             try
             {
-                HttpResponseMessage response = client.GetAsync(url).GetAwaiter().GetResult();
-                bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
+                if (url.StartsWith("file://"))
+                    bytes = System.IO.File.ReadAllBytes(url.Substring(7));
+                else
+                {
+                    HttpResponseMessage response = client.GetAsync(url).GetAwaiter().GetResult();
+                    bytes = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
+                    if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
+                }
                 text = System.Text.Encoding.UTF8.GetString(bytes);
-                if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
             }
             catch (Exception e)
             {
