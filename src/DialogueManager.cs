@@ -29,6 +29,7 @@ public class DialogueManager : MonoBehaviour {
     {
         if (Instance != null && Instance != this) {
             Destroy (gameObject);                                       // avoid duplicated instance
+            return;
         }
         Instance = this;                                                // instance initialization
     }
@@ -73,7 +74,6 @@ public class DialogueManager : MonoBehaviour {
             {
                 for (; ; )
                 {
-                    DataBundle.m_captionString = subtitles[nextSubtitle];
                     nextSubtitle--;
 
                     if (nextSubtitle < 0)
@@ -81,6 +81,7 @@ public class DialogueManager : MonoBehaviour {
                         nextSubtitle = 0;
                         break;
                     }
+                    DataBundle.m_captionString = subtitles[nextSubtitle];
                     if (videotime >= subtitleTimings[nextSubtitle])
                         break;
                 }
@@ -158,6 +159,8 @@ public class DialogueManager : MonoBehaviour {
                 }
                 catch (System.Exception)
                 {
+                    GameObject.Find("SettingSubtitle").SendMessage("HideSubtitle");
+                    isSubtitleExist = false;
                     MovieJSON.SubtitleText.GetComponent<TextMesh>().text = string.Empty;
                     DataBundle.m_captionString = string.Empty;
                     return;
@@ -176,7 +179,7 @@ public class DialogueManager : MonoBehaviour {
 
                 // Subtitle end code search
                 long timeToRemove = -1;
-                subtitleTimings = subtitleTimings.Where(val => val != timeToRemove).ToArray();
+                subtitleTimings = subtitleTimings.Where((val, i) => val != timeToRemove && !String.IsNullOrEmpty(subtitles[i])).ToArray();
                 subtitles.RemoveAll(str => String.IsNullOrEmpty(str));
 
                 MovieJSON.SubtitleText.GetComponent<TextMesh>().text = string.Empty;
@@ -209,6 +212,8 @@ public class DialogueManager : MonoBehaviour {
                 }
                 catch (System.Exception)
                 {
+                    GameObject.Find("SettingSubtitle").SendMessage("HideSubtitle");
+                    isSubtitleExist = false;
                     MovieJSON.SubtitleText.GetComponent<TextMesh>().text = string.Empty;
                     DataBundle.m_captionString = string.Empty;
                     return;

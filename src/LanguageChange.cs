@@ -260,7 +260,7 @@ public class LanguageChange : MonoBehaviour
 
         yield return www;
 
-        if (www.error == null )
+        if (www.error == null && (string)JSON.Parse(www.text)["code"] == "0")
         {
             switch (Code)
             {
@@ -328,7 +328,7 @@ public class LanguageChange : MonoBehaviour
                 break;
             case "tw":
                 DialogueManager.lang = "tw";
-                subtitleExample.GetComponent<TextMesh>().text = "[자막 예시]  [자막 예시]   [자막 예시]\n[자막 예시][자막 예시]";
+                subtitleExample.GetComponent<TextMesh>().text = "[字幕 例示]  [字幕 例示]   [字幕 例示]\n[字幕 例示][字幕 例示]";
                 break;
             default:
                 DialogueManager.lang = "en";

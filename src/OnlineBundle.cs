@@ -224,10 +224,8 @@ public class OnlineBundle : MonoBehaviour {
 		instance.isRight = false;
 		instance.isLeft = false;
 		
-		// The right arrow needs more categories than one page holds and a start index below the
-		// page size.
-		if( (MovieJSON.catagoryStartIndex < MovieJSON.catagoryList) && 
-			(MovieJSON.catagoryCount > MovieJSON.catagoryList) ) {
+		// The right arrow needs categories after this page.
+		if( MovieJSON.catagoryStartIndex + MovieJSON.catagoryList < MovieJSON.catagoryCount ) {
 			VideoMediaPlayer.instance.SpriteSetting("img_96", instance.Right);
 			instance.isRight = true;
 		}

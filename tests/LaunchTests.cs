@@ -29,6 +29,11 @@ public class LaunchTests
         Assert.Contains("Public/PhoneVideo: \"휴대폰\\n동영상\"", menu);
         Assert.Contains("Login/LogButton: [icon_login]", menu);
         Assert.Contains("Public/PhoneVideo: \"スマホ\\nの動画\"", Phone.Last(output));
+        phone.Video("t.mp4", 10);
+        File.WriteAllText(Path.Combine(phone.Dir, "phone", "t.srt"), "1\n00:00:01,000 --> 00:00:03,000\nHi\n");
+        string taiwan = Phone.Last(phone.Run([.. Phone.Launch("NativeVRIn 7;tester,tw,2"), "gaze Phone1", "gaze Phone1/MoviePlay", "wait 1",
+            "gaze TopRight", "gaze TopRight/SettingButton", "wait 1", "gaze SettingSubtitle", "wait 1", "show"]));
+        Assert.Contains("Subtitle/SubtitleExample: \"[字幕 例示]", taiwan);
     }
 
     [Fact]
@@ -40,6 +45,11 @@ public class LaunchTests
         Assert.Contains("Online/Catagory1: \"New\"", menu);
         Assert.Contains("Online/Catagory4: \"Liked\"", menu);
         Assert.Equal("", phone.Errors);
+        string ten = "{\"code\":\"0\",\"data\":[" + string.Join(",", Enumerable.Range(1, 10).Select(i =>
+            "{\"cate_code\":\"c" + i + "\",\"cate_name\":\"C" + i + "\",\"cate_url\":\"%CONTENT_SERVER%/new_unity/list\",\"need_login\":\"n\"}")) + "]}";
+        string third = Phone.Last(phone.Run("send Control NativeCategory " + ten, "send Control NativeVRIn 7;tester,en,2", "wait 0.5", "gaze Lock", "wait 1", "gaze OnlineVideo", "wait 1",
+            "gaze CategoryRight", "wait 1", "gaze", "gaze CategoryRight", "wait 1", "show"));
+        Assert.Contains("Online/Catagory1: \"C9\"", third);
     }
 
     [Fact]

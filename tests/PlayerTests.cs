@@ -98,8 +98,10 @@ public class PlayerTests
         using Phone phone = new Phone();
         phone.Video("k.mp4", 10);
         Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-        File.WriteAllBytes(Path.Combine(phone.Dir, "phone", "k.smi"), Encoding.GetEncoding(949).GetBytes("<SAMI><BODY>\n<SYNC Start=500><P Class=KRCC>안녕하세요\n</BODY></SAMI>\n"));
-        string menu = Phone.Last(phone.Run([.. Phone.Launch("NativeVRIn 7;tester,kr,2"), "gaze Phone1", "gaze Phone1/MoviePlay", "wait 2", "show"]));
-        Assert.Contains("AllObject/SubtitleText: \"안녕하세요", menu);
+        File.WriteAllBytes(Path.Combine(phone.Dir, "phone", "k.smi"), Encoding.GetEncoding(949).GetBytes("<SAMI><BODY>\n<SYNC Start=500><P Class=KRCC>안녕하세요\n" +
+            "<SYNC Start=1000><P Class=KRCC><SYNC Start=3000><P Class=KRCC>둘째 줄\n</BODY></SAMI>\n"));
+        string[] shows = phone.Run([.. Phone.Launch("NativeVRIn 7;tester,kr,2"), "gaze Phone1", "gaze Phone1/MoviePlay", "wait 2", "show", "wait 2", "show"]).Split("--- show");
+        Assert.Contains("AllObject/SubtitleText: \"안녕하세요", shows[1]);
+        Assert.Contains("AllObject/SubtitleText: \"둘째 줄", shows[2]);
     }
 }
