@@ -49,6 +49,8 @@ public class MyHeart : MonoBehaviour {
 
             if (this.lookTime >= this.limitTime)
             {
+                lookTime = 0f;
+                isLookButton = false;
                 MovieJSON mj = FindObjectOfType(typeof(MovieJSON)) as MovieJSON;
                 mj.StopProc();
                 if (DataBundle.isNonNetwork(false))

@@ -74,6 +74,8 @@ public class MyPurchase : MonoBehaviour {
 		
 		
 		if(lookTime >= limitTime){
+			lookTime = 0.0f;
+			isLookButton = false;
 
 			MovieJSON movieJSON = FindObjectOfType<MovieJSON>();
 			movieJSON.StopProc();

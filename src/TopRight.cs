@@ -143,7 +143,8 @@ public class TopRight : MonoBehaviour
 		
 		Reset.GetComponent<EyeButton>().SetDelegate(new EyeButton.callback(onReset));
 		Setting.GetComponent<EyeButton>().SetDelegate(new EyeButton.callback(onSetting));
-		List.GetComponent<EyeButton>().SetDelegate(new EyeButton.callback(onList));
+		if(List != null)
+			List.GetComponent<EyeButton>().SetDelegate(new EyeButton.callback(onList));
 		
 		Control = GameObject.Find("Control");
 		Controlpoint = GameObject.Find("Point");
@@ -161,7 +162,8 @@ public class TopRight : MonoBehaviour
 			{
 				Reset.SetActive(true);
 				Setting.SetActive(true);
-				List.SetActive(true);
+				if(List != null)
+					List.SetActive(true);
 				Control.SendMessage("MenuOn");
 			}
 			
@@ -175,7 +177,8 @@ public class TopRight : MonoBehaviour
 		{
 			Reset.SetActive(false);
 			Setting.SetActive(false);
-			List.SetActive(false);
+			if(List != null)
+				List.SetActive(false);
 			
 			if(DataBundle.isVideoPlay == true)
 			{

@@ -12,7 +12,7 @@ public class csStickState : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
     {
-        transform.position = m_vtOriPos;
+        transform.localPosition = m_vtOriPos;
 	}
 	
 	public void ShowPopup(bool bShow)
