@@ -260,7 +260,8 @@ public class LanguageChange : MonoBehaviour
 
         yield return www;
 
-        if (www.error == null && (string)JSON.Parse(www.text)["code"] == "0")
+        JSONNode json = www.error == null ? JSON.Parse(www.text) : null;
+        if (json != null && (string)json["code"] == "0")
         {
             switch (Code)
             {
@@ -285,8 +286,6 @@ public class LanguageChange : MonoBehaviour
                     PlayerPrefs.Save();
                     break;
             }
-            
-            JSONNode json = JSON.Parse(www.text);
             
             string code = (string)json["code"];
             if (int.Parse(code) == 0)
