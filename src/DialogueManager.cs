@@ -168,7 +168,7 @@ public class DialogueManager : MonoBehaviour {
 
                 txtcontainer = Regex.Split(filetemp, "<(?i:sync start)=", RegexOptions.IgnoreCase);  //Parsing by SMI file
 
-                getTxtcontainer(txtcontainer);
+                ShiftTxtcontainer(txtcontainer);
 
                 subtitleTimings = new long[txtcontainer.Length];                            // TextContainer array
                 for (int i = 0; i < txtcontainer.Length; i++)
@@ -221,7 +221,7 @@ public class DialogueManager : MonoBehaviour {
 
                 txtcontainer = Regex.Split(filetemp, @"(?=\d{2,}:\d{1,}:\d{1,},\d{1,} -->)");       // Parsing by SRT file
 
-                getTxtcontainer(txtcontainer);
+                ShiftTxtcontainer(txtcontainer);
 
                 subtitleTimings = new long[txtcontainer.Length * 2];                    // index duplicated
                 
@@ -269,7 +269,7 @@ public class DialogueManager : MonoBehaviour {
         }
     }
 
-    void getTxtcontainer(string[] txtSource)
+    void ShiftTxtcontainer(string[] txtSource)
     {
         for (int i = 0; i < txtSource.Length - 1; i++)
         {

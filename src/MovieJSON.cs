@@ -223,7 +223,7 @@ public class MovieJSON : MonoBehaviour
 			boxes[i].SetMovieName(data.mp4FilesName);
 			boxes[i].SetMovieTotalTime(data.mp4FilesTime);
 			boxes[i].SetMovieDRM(data.isDRM, data.fileSize, data.mp4FilesName);
-			boxes[i].SetSprite(BlankSprite(data.ThumbPath ?? data.mp4FilesName), Vector3.one);
+			boxes[i].SetSprite(ThumbSprite(data.ThumbPath ?? data.mp4FilesName), Vector3.one);
 		}
 		SetMovieBar(movies.Count, Math.Max(0, Math.Min(boxes.Length, movies.Count - DataBundle.dataIndex)));
 		GameObject.Find("LoadingAim").SendMessage("LoadingHide");
@@ -242,13 +242,13 @@ public class MovieJSON : MonoBehaviour
 			WWW thumb = new WWW("file://" + path);
 			yield return thumb;
 			if (thumb.error == null)
-				boxes[i].SetSprite(BlankSprite(path, thumb.texture), Vector3.one);
+				boxes[i].SetSprite(ThumbSprite(path, thumb.texture), Vector3.one);
 		}
 		running = null;
 	}
 
 	// A thumbnail's sprite named after its address: the loaded picture, else a blank placeholder.
-	static Sprite BlankSprite(string name, Texture2D picture = null)
+	static Sprite ThumbSprite(string name, Texture2D picture = null)
 	{
 		Texture2D texture = picture ?? new Texture2D(160, 90);
 		Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
@@ -308,7 +308,7 @@ public class MovieJSON : MonoBehaviour
 			yield return thumb;
 			if (DataBundle.isDataChange)
 				break;
-			boxes[i].SetSprite(BlankSprite(onlineItems[i]["vf_thumb"], thumb.error == null ? thumb.texture : null), Vector3.one);
+			boxes[i].SetSprite(ThumbSprite(onlineItems[i]["vf_thumb"], thumb.error == null ? thumb.texture : null), Vector3.one);
 		}
 		isOnlineIMGLoading = false;
 		DataBundle.isDataChange = false;

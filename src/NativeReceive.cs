@@ -478,28 +478,28 @@ public class NativeReceive : MonoBehaviour {
 		MovieJSON.SubtitleText.transform.localScale = new Vector3(0.0f, 0.0f, 0.0f);
 		VideoMediaPlayer.instance.SpriteSetting ("icon_off", GameObject.Find ("SubtitleOnOff"));
 		
-		MovieJSON Script = GameObject.FindObjectOfType<MovieJSON>();
-		Script.SetMovieOP("1", "1", false);
+		MovieJSON movieJson = GameObject.FindObjectOfType<MovieJSON>();
+		movieJson.SetMovieOP("1", "1", false);
 		Control.SendMessage ("DefaultHideObject", "LoQu" );
 		Control.SendMessage ("DefaultHideObject", "MiQu" );
 		Control.SendMessage ("DefaultHideObject", "HiQu" );
 		Control.SendMessage ("DefaultHideObject", "HDQu" );
 		string[] inputURL = DataBundle.NowVideoURL.Split ('/');
-		string t = inputURL [inputURL.Length - 1];
-		if (t.Contains (".mp4")) {
-			DataBundle.NowVideoName = t.Replace (".mp4", string.Empty);
-		} else if (t.Contains (".mov")) {
-			DataBundle.NowVideoName = t.Replace (".mov", string.Empty);
-		} else if (t.Contains (".wmv")) {
-			DataBundle.NowVideoName = t.Replace (".wmv", string.Empty);
-		} else if (t.Contains (".avi")) {
-			DataBundle.NowVideoName = t.Replace (".avi", string.Empty);
-		} else if (t.Contains (".mpeg")) {
-			DataBundle.NowVideoName = t.Replace (".mpeg", string.Empty);
-		} else if (t.Contains (".mkv")) {
-			DataBundle.NowVideoName = t.Replace (".mkv", string.Empty);
+		string fileName = inputURL [inputURL.Length - 1];
+		if (fileName.Contains (".mp4")) {
+			DataBundle.NowVideoName = fileName.Replace (".mp4", string.Empty);
+		} else if (fileName.Contains (".mov")) {
+			DataBundle.NowVideoName = fileName.Replace (".mov", string.Empty);
+		} else if (fileName.Contains (".wmv")) {
+			DataBundle.NowVideoName = fileName.Replace (".wmv", string.Empty);
+		} else if (fileName.Contains (".avi")) {
+			DataBundle.NowVideoName = fileName.Replace (".avi", string.Empty);
+		} else if (fileName.Contains (".mpeg")) {
+			DataBundle.NowVideoName = fileName.Replace (".mpeg", string.Empty);
+		} else if (fileName.Contains (".mkv")) {
+			DataBundle.NowVideoName = fileName.Replace (".mkv", string.Empty);
 		} else {
-			DataBundle.NowVideoName = t;
+			DataBundle.NowVideoName = fileName;
 		}
 		if (allData.Length > 4) {
 			DataBundle.NowVideoName = allData [4];

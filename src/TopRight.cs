@@ -45,8 +45,7 @@ public class TopRight : MonoBehaviour
 			
 			if(this.LoadingCount != null && this.LoadingCount.GetComponent<LoadingCount>() != null && LanguageChange.instance!=null )
 			{
-				string SetString=LanguageChange.instance.LookupByIndex("47");
-				this.LoadingCount.GetComponent<LoadingCount>().AutoResetLoading(SetString,ResetEnd,1f);//"Recenter"
+				this.LoadingCount.GetComponent<LoadingCount>().AutoResetLoading(LanguageChange.instance.LookupByIndex("47"),ResetEnd,1f);//"Recenter"
 			}
 		}			
 	}
@@ -124,8 +123,8 @@ public class TopRight : MonoBehaviour
 	
 	void onList()
 	{
-		GameObject LookList = GameObject.Find("LookList");
-		LookList.SendMessage("OnLookList");
+		GameObject lookList = GameObject.Find("LookList");
+		lookList.SendMessage("OnLookList");
 	}
 	
 	void Awake()

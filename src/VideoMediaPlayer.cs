@@ -80,7 +80,7 @@ public class VideoMediaPlayer : MonoBehaviour
     bool qualityNext2 = false;
 	bool qualityNext3 = false;
 
-    float temp;
+    float nowRatio;
 	float qualityNextTime1;
     float qualityNextTime2;
     float qualityNextTime3;
@@ -472,8 +472,8 @@ public class VideoMediaPlayer : MonoBehaviour
             AlertBox.transform.FindChild("toastPopup").gameObject.SetActive(true);
 			GameObject bg = AlertBox.transform.FindChild("toastPopup/bg").gameObject;
             int sortOrder = bg.GetComponent<SpriteRenderer>().sortingOrder + 1;
-            bg = AlertBox.transform.FindChild("toastPopup/Text_alert").gameObject;
-            bg.GetComponent<Renderer>().sortingOrder = sortOrder;
+            GameObject alertText = AlertBox.transform.FindChild("toastPopup/Text_alert").gameObject;
+            alertText.GetComponent<Renderer>().sortingOrder = sortOrder;
             
             AlertBox.transform.FindChild("toastPopup/Text_alert").GetComponent<TextMesh>().text = message;
             AlertBox.transform.FindChild("toastPopup/Text_alert").GetComponent<TextMesh>().color = Color.white;
@@ -1216,18 +1216,18 @@ public class VideoMediaPlayer : MonoBehaviour
 		{	
 			int vDuration = VideoMedia.GetDuration();
 			if(vDuration > 0)
-				temp = (float)VideoMedia.GetSeekPosition() / vDuration;
+				nowRatio = (float)VideoMedia.GetSeekPosition() / vDuration;
 			else
-				temp = 0f;
+				nowRatio = 0f;
 		}
 		else
 		{
-			temp = fSeekPt;
+			nowRatio = fSeekPt;
 		}
 
         this.SetNowTime();
 
-        nowBar.SendMessage("MoveNowBar", temp);
+        nowBar.SendMessage("MoveNowBar", nowRatio);
         
     }
 

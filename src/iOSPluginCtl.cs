@@ -203,9 +203,9 @@ public class iOSPluginCtl : MonoBehaviour {
 	/// Find returns null and the call throws.
 	/// </summary>
 	public void FinishToLoadVideoFile(){
-		GameObject obj = GameObject.Find("Control");
-		obj.SendMessage("MediaLoad");
-		obj.SendMessage("MediaPlay");
+		GameObject control = GameObject.Find("Control");
+		control.SendMessage("MediaLoad");
+		control.SendMessage("MediaPlay");
 	}
 
 	/// <summary>
@@ -363,8 +363,8 @@ public class iOSPluginCtl : MonoBehaviour {
 
     public int IOS_GetDownloadState(int vf_idx)
     {
-        int cnt = iOSPluginCtl.GetDownloadState(vf_idx);
-        return cnt;
+        int state = iOSPluginCtl.GetDownloadState(vf_idx);
+        return state;
     }
    
     
