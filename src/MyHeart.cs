@@ -36,15 +36,15 @@ public class MyHeart : MonoBehaviour {
             cosXVal = lookTime / limitTime;
             if (cosXVal < 0.5f)
             {
-                tempColor.a = (1f - Mathf.Cos(cosXVal * (float)Mathf.PI * 4f)) / 2f;
+                tempColor.a = (1f - Mathf.Cos(cosXVal * Mathf.PI * 4f)) / 2f;
             }
             else if (cosXVal < 0.75f)
             {
-                tempColor.a = (1f - Mathf.Cos((cosXVal - 0.5f) * (float)Mathf.PI * 8f)) / 2f;
+                tempColor.a = (1f - Mathf.Cos((cosXVal - 0.5f) * Mathf.PI * 8f)) / 2f;
             }
             else if (cosXVal < 1f)
             {
-                tempColor.a = (1f - Mathf.Cos((cosXVal - 0.75f) * (float)Mathf.PI * 16f)) / 2f;
+                tempColor.a = (1f - Mathf.Cos((cosXVal - 0.75f) * Mathf.PI * 16f)) / 2f;
             }
 
             if (this.lookTime >= this.limitTime)

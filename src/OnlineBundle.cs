@@ -296,15 +296,13 @@ public class OnlineBundle : MonoBehaviour {
 		}else{
 
 			if(singleNameCode == null){
-				int cnt = 0;
-				MovieJSON.catagoryCount = cnt;
+				MovieJSON.catagoryCount = 0;
 				MovieJSON.categoryCode = null;
 				MovieJSON.categoryName = null;
 				MovieJSON.categoryUrl = null;
 				MovieJSON.categoryNeedLogin = null;
 			}else{
-				int cnt = 1;
-				MovieJSON.catagoryCount = cnt;
+				MovieJSON.catagoryCount = 1;
 				MovieJSON.categoryCode = new string[MovieJSON.catagoryCount];
 				MovieJSON.categoryName = new string[MovieJSON.catagoryCount];
 				MovieJSON.categoryUrl = new string[MovieJSON.catagoryCount];

@@ -16,8 +16,7 @@ public class OnlineSerieseBundle : MonoBehaviour {
 
 	void SetTitle(string title){
 		// The title goes through LineBreakingByCount with 64, 2 and "..." before it is displayed.
-		string result = LanguageChange.LineBreakingByCount(title, 64, 2, "...");
-		TitleText.text = result;
+		TitleText.text = LanguageChange.LineBreakingByCount(title, 64, 2, "...");
 	}
 
 	void OnPrevButton(){
