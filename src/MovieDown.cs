@@ -46,7 +46,7 @@ public class MovieDown : MonoBehaviour {
 	}
 	void OnTriggerEnter(Collider other) {
 		if(other.gameObject.tag == "Stick") {
-			if((int)MovieJSON.MovieDownloading == 0	&& !DefaultControl.isIMGDefault[2] )
+			if(MovieJSON.MovieDownloading == DownloadStat.Ready	&& !DefaultControl.isIMGDefault[2] )
 			{
 				isLookButton = true;
 				tempColor.a = 1.0f;

@@ -12,10 +12,10 @@ public class ScreenControl : MonoBehaviour {
     float[] ScaleY;
 
     void Start () {
-        videoPlaneLeft = VideoMediaPlayer.instance.Videos[0];
-        videoPlaneRight = VideoMediaPlayer.instance.Videos[1];
-        videoCinemaLeft = VideoMediaPlayer.instance.Videos[2];
-        videoCinemaRight = VideoMediaPlayer.instance.Videos[3];
+        videoPlaneLeft = VideoMediaPlayer.instance.Videos[(int)VideoPos.PlaneL];
+        videoPlaneRight = VideoMediaPlayer.instance.Videos[(int)VideoPos.PlaneR];
+        videoCinemaLeft = VideoMediaPlayer.instance.Videos[(int)VideoPos.CinemaL];
+        videoCinemaRight = VideoMediaPlayer.instance.Videos[(int)VideoPos.CinemaR];
 
         NowXYRate = 3;
         NowXYScale = 1f;
@@ -29,7 +29,7 @@ public class ScreenControl : MonoBehaviour {
     }
 	
     public void ScreenScaleChange() {
-        if ((int)DataBundle.m_eScreenMode == 0 && NowXYRate == 3)
+        if (DataBundle.m_eScreenMode == EScreen.D2 && NowXYRate == 3)
         {
             Vector2 temp = VideoMediaPlayer.instance.GetVideoOriScale();
             if (temp != Vector2.zero)

@@ -732,17 +732,17 @@ public class VideoMediaPlayer : MonoBehaviour
         tempColor = Color.white;
 		
         this.videoOriginPos = new Vector3[8];
-        this.videoOriginPos[0] = Videos[0].transform.localPosition;
-        this.videoOriginPos[1] = Videos[1].transform.localPosition;
-        this.videoOriginPos[2] = Videos[2].transform.localPosition;
-        this.videoOriginPos[3] = Videos[3].transform.localPosition;
-        this.videoOriginPos[4] = Videos[4].transform.localPosition;
-        this.videoOriginPos[5] = Videos[5].transform.localPosition;
-        this.videoOriginPos[6] = Videos[6].transform.localPosition;
-        this.videoOriginPos[7] = Videos[7].transform.localPosition;
+        this.videoOriginPos[(int)VideoPos.PlaneL] = Videos[(int)VideoPos.PlaneL].transform.localPosition;
+        this.videoOriginPos[(int)VideoPos.PlaneR] = Videos[(int)VideoPos.PlaneR].transform.localPosition;
+        this.videoOriginPos[(int)VideoPos.CinemaL] = Videos[(int)VideoPos.CinemaL].transform.localPosition;
+        this.videoOriginPos[(int)VideoPos.CinemaR] = Videos[(int)VideoPos.CinemaR].transform.localPosition;
+        this.videoOriginPos[(int)VideoPos.HalfL] = Videos[(int)VideoPos.HalfL].transform.localPosition;
+        this.videoOriginPos[(int)VideoPos.HalfR] = Videos[(int)VideoPos.HalfR].transform.localPosition;
+        this.videoOriginPos[(int)VideoPos.SpherL] = Videos[(int)VideoPos.SpherL].transform.localPosition;
+        this.videoOriginPos[(int)VideoPos.SpherR] = Videos[(int)VideoPos.SpherR].transform.localPosition;
 
-        Videos[4].layer = 9;
-        Videos[5].layer = 8;
+        Videos[(int)VideoPos.HalfL].layer = 9;
+        Videos[(int)VideoPos.HalfR].layer = 8;
 
         this.tempTotalSec = 0;
         this.qualityNext1 = false;
@@ -771,13 +771,13 @@ public class VideoMediaPlayer : MonoBehaviour
     {
         if (isLeftRight == true)
         {
-            Videos[4].layer = 9;
-            Videos[5].layer = 8;
+            Videos[(int)VideoPos.HalfL].layer = 9;
+            Videos[(int)VideoPos.HalfR].layer = 8;
         }
         else 
         {
-            Videos[4].layer = 8;
-            Videos[5].layer = 9;
+            Videos[(int)VideoPos.HalfL].layer = 8;
+            Videos[(int)VideoPos.HalfR].layer = 9;
         }
     }
 
@@ -859,13 +859,13 @@ public class VideoMediaPlayer : MonoBehaviour
 		
         if(DataBundle.bResizeVideo)
         {
-            Videos[1].transform.localScale = new Vector3(3.56f, 2f, Videos[1].transform.localScale.z);
+            Videos[(int)VideoPos.PlaneR].transform.localScale = new Vector3(3.56f, 2f, Videos[(int)VideoPos.PlaneR].transform.localScale.z);
         }
         else
         {
-            Videos[1].transform.localScale = Videos[0].transform.localScale;
-            Videos[1].transform.rotation = Videos[0].transform.rotation;
-            Videos[1].transform.localPosition = Videos[0].transform.localPosition;
+            Videos[(int)VideoPos.PlaneR].transform.localScale = Videos[(int)VideoPos.PlaneL].transform.localScale;
+            Videos[(int)VideoPos.PlaneR].transform.rotation = Videos[(int)VideoPos.PlaneL].transform.rotation;
+            Videos[(int)VideoPos.PlaneR].transform.localPosition = Videos[(int)VideoPos.PlaneL].transform.localPosition;
         }
         
         if (bVRMode == false)
@@ -910,10 +910,10 @@ public class VideoMediaPlayer : MonoBehaviour
 
         if(DataBundle.m_eScreenMode == EScreen.D180 || DataBundle.m_eScreenMode == EScreen.D360)
         {
-            Videos[4].SetActive(true);
-            Videos[5].SetActive(bVRMode);
-            Videos[6].SetActive(true);
-            Videos[7].SetActive(bVRMode);
+            Videos[(int)VideoPos.HalfL].SetActive(true);
+            Videos[(int)VideoPos.HalfR].SetActive(bVRMode);
+            Videos[(int)VideoPos.SpherL].SetActive(true);
+            Videos[(int)VideoPos.SpherR].SetActive(bVRMode);
         }
     }
 
@@ -930,14 +930,14 @@ public class VideoMediaPlayer : MonoBehaviour
 
     private void VideoRePostion() 
     {
-        Videos[0].transform.localPosition = videoOriginPos[0];
-        Videos[1].transform.localPosition = videoOriginPos[1];
-        Videos[2].transform.localPosition = videoOriginPos[2];
-        Videos[3].transform.localPosition = videoOriginPos[3];
-        Videos[4].transform.localPosition = videoOriginPos[4];
-        Videos[5].transform.localPosition = videoOriginPos[5];
-        Videos[6].transform.localPosition = videoOriginPos[6];
-        Videos[7].transform.localPosition = videoOriginPos[7];
+        Videos[(int)VideoPos.PlaneL].transform.localPosition = videoOriginPos[(int)VideoPos.PlaneL];
+        Videos[(int)VideoPos.PlaneR].transform.localPosition = videoOriginPos[(int)VideoPos.PlaneR];
+        Videos[(int)VideoPos.CinemaL].transform.localPosition = videoOriginPos[(int)VideoPos.CinemaL];
+        Videos[(int)VideoPos.CinemaR].transform.localPosition = videoOriginPos[(int)VideoPos.CinemaR];
+        Videos[(int)VideoPos.HalfL].transform.localPosition = videoOriginPos[(int)VideoPos.HalfL];
+        Videos[(int)VideoPos.HalfR].transform.localPosition = videoOriginPos[(int)VideoPos.HalfR];
+        Videos[(int)VideoPos.SpherL].transform.localPosition = videoOriginPos[(int)VideoPos.SpherL];
+        Videos[(int)VideoPos.SpherR].transform.localPosition = videoOriginPos[(int)VideoPos.SpherR];
     }
 
     void HideLoading()
@@ -1012,14 +1012,14 @@ public class VideoMediaPlayer : MonoBehaviour
             VideoMedia.m_bFullScreen = true;
             
             float asp = ((float)Screen.width) / (float)Screen.height;
-            Videos[1].transform.localScale = new Vector3(asp * 2f, 2f, Videos[1].transform.localScale.z);
+            Videos[(int)VideoPos.PlaneR].transform.localScale = new Vector3(asp * 2f, 2f, Videos[(int)VideoPos.PlaneR].transform.localScale.z);
             if(DataBundle.m_eScreenMode == EScreen.D2)
             {
-                VideoMedia.ResizeFor2d(Videos[1]);
+                VideoMedia.ResizeFor2d(Videos[(int)VideoPos.PlaneR]);
             }
 			if(DataBundle.m_eScreenMode == EScreen.CINEMA)
 			{
-                VideoMedia.ResizeFor2d(Videos[1]);
+                VideoMedia.ResizeFor2d(Videos[(int)VideoPos.PlaneR]);
 			}
 		}
         
